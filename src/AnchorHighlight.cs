@@ -1,0 +1,19 @@
+using UnityEngine;
+
+[System.Serializable]
+public class AnchorHighlight : MonoBehaviour
+{
+	private Highlight highLight;
+	
+    public virtual void Start ()
+    {
+    	// Once the anchor is in the inventory its highlight stays hidden.
+    	bool anchor = InventoryManager.Has("Anchor");
+    		
+    	if (anchor == true)
+    		gameObject.SetActive(false);
+    }
+	
+	public virtual void Update ()
+	{}
+}

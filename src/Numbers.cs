@@ -1,0 +1,119 @@
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+/// <summary>
+/// One number wheel of the shed padlock's second lock; its value persists in
+/// State.shedPadLock2NumberList at this index.
+/// </summary>
+[System.Serializable]
+public class Numbers : MonoBehaviour
+{
+    public int index;
+
+    public Message unlockedMessage;
+
+    public AudioClip changeSound;
+
+    public float correctNumber;
+
+    public float moveDelta = 100f;
+
+    private bool changing;
+
+    private int currentNumber;
+
+    private Vector3 initialPos;
+
+    private Lock1 lock1Script;
+
+    private Lock2 lock2Script;
+
+    private GameManager gameManagerScript;
+
+    public virtual void Start()
+    {
+        initialPos = gameObject.transform.position;
+        currentNumber = State.shedPadLock2NumberList[index];
+        // A stored value of 10 or more is treated as 0 so the wheel never starts past its last
+        // step.
+        if (currentNumber >= 10)
+        {
+            currentNumber = 0;
+        }
+        Vector3 position = gameObject.transform.position;
+        // Restores the saved digit by shifting the wheel up moveDelta per step, e.g. digit 3 with
+        // moveDelta 100 sits 300 units above its start.
+        float y = (position.y = gameObject.transform.position.y + (float)(currentNumber * moveDelta));
+        Vector3 position2;
+        gameObject.transform.position = position2 = position;
+        Lock1 lock2;
+        lock1Script = lock2 = (Lock1)GameObject.Find("Lock1").GetComponent(typeof(Lock1));
+        Lock2 lock4;
+        lock2Script = lock4 = (Lock2)GameObject.Find("Lock2").GetComponent(typeof(Lock2));
+        GameManager gameManager;
+        gameManagerScript = gameManager = (GameManager)GameObject.Find("GameManager").GetComponent(typeof(GameManager));
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    public virtual System.Collections.IEnumerator OnMouseDown()
+    {
+        bool flag = true;
+        // Clicks are ignored while a previous change is still animating.
+        if (changing != flag)
+        {
+            changing = true;
+            // Once lock 2 is open the wheels stop turning; the message shows only while lock 1 is
+            // still closed, and the 5 second wait blocks repeat clicks.
+            if (lock2Script.IsUnlocked() == flag)
+            {
+                if (!lock1Script.IsUnlocked())
+                {
+                    if (!RuntimeServices.EqualityOperator(unlockedMessage, null))
+                    {
+                        Message value = unlockedMessage;
+                        MessageManager.Show(value);
+                    }
+                    yield return new WaitForSeconds(5f);
+                }
+            }
+            else
+            {
+                currentNumber++;
+                if (currentNumber >= 10)
+                {
+                    currentNumber = 0;
+                }
+                State.shedPadLock2NumberList[index] = currentNumber;
+                print("Changing to number " + currentNumber);
+                iTween.MoveBy(gameObject, iTween.Hash("y", moveDelta, "easeType", "easeInOutQuad", "time", 0.2f, "looptype", "none"));
+                if (changeSound != null)
+                {
+                    AudioClip audioClip = changeSound;
+                    bool loop = false;
+                    AudioManager.Play(audioClip, loop);
+                }
+                // Waits for the 0.2 second tween to finish before snapping back.
+                yield return new WaitForSeconds(0.2f);
+                // After wrapping from 9 to 0 the wheel has drifted ten steps up, so it is put back
+                // at its starting position.
+                if (currentNumber == 0)
+                {
+                    gameObject.transform.position = initialPos;
+                }
+            }
+            changing = false;
+        }
+    }
+
+    public virtual bool IsCorrect()
+    {
+        return currentNumber == correctNumber;
+    }
+
+    public virtual void Main()
+    {
+    }
+}
