@@ -18,16 +18,40 @@ public static class Game
 
     static Game()
     {
-        foreach (string name in new[] { "Knife", "Binoculars", "Belt", "CarKey", "CodePaper", "CottageKey", "Crowbar", "GasCanTube", "Lamp", "LampOn", "Matchbox", "RopeAnchor", "Anchor" })
-            Host.ItemPrefabs.Add(Host.Item(name));
-        foreach (string name in new[] { "GasCan", "Tube", "Batteries" })
-            Host.ItemPrefabs.Add(Host.Item(name));
+        Item<InventoryKnife>("Knife");
+        Item<InventoryBinoculars>("Binoculars");
+        Item<InventoryBelt>("Belt");
+        Item<InventoryCarKey>("CarKey");
+        Item<InventoryCodePaper>("CodePaper").codePaperLargePrefab = Engine.Prefab("CodePaperLarge");
+        ItemPrefab("CodePaper").GetComponent<InventoryCodePaper>().codePaperLargePrefab.AddComponent<InventoryCodePaperLarge>();
+        Item<InventoryCottageKey>("CottageKey");
+        Item<InventoryCrowbar>("Crowbar");
+        Item<InventoryGasCanInventoryTube>("GasCan");
+        Item<InventoryGasCanInventoryTube>("Tube");
+        Item<InventoryGasCanTube>("GasCanTube");
+        Item<InventoryLamp>("Lamp");
+        Item<InventoryLampInventoryBatteries>("Batteries");
+        Item<InventoryLampOn>("LampOn");
+        Item<InventoryMatchbox>("Matchbox");
+        Item<InventoryRopeAnchor>("RopeAnchor");
+        Host.ItemPrefabs.Add(Host.Item("Anchor"));
         Engine.LoadScene = name =>
         {
             Scenes.TryGetValue(name, out var scene);
             Host.Manager(scene.manager);
             scene.objects?.Invoke();
         };
+    }
+
+    /// <summary>An item prefab with its script, each message field saying its own name.</summary>
+    static T Item<T>(string name) where T : Component
+    {
+        GameObject prefab = Host.Item(name);
+        T script = prefab.AddComponent<T>();
+        foreach (var field in typeof(T).GetFields())
+            if (field.FieldType == typeof(Message)) field.SetValue(script, new Message(field.Name));
+        Host.ItemPrefabs.Add(prefab);
+        return script;
     }
 
     public static GameObject ItemPrefab(string name) { return Host.ItemPrefabs.Find(p => p.name == name); }
@@ -64,7 +88,7 @@ public static class Game
     {
         Engine.MouseDown(item);
         Engine.Drag(item, Camera.main.WorldToScreenPoint(target.transform.position));
-        Engine.Step();
+        Engine.Run(0.1f);
         Engine.MouseUp(item);
     }
 
