@@ -15,6 +15,12 @@ public class GameItem : MonoBehaviour
 	[System.NonSerialized]
 	static Hashtable pickupState = new Hashtable();
 
+	/// <summary>
+	/// False for an item that only another item frees, such as the stuck tube in the sink that the
+	/// knife cuts loose (InventoryKnife calls PickUp).
+	/// </summary>
+	public bool pickUpOnClick = true;
+
 	public virtual void Start ()
 	{
 		if (GetPickupState(gameObject.name))
@@ -23,7 +29,8 @@ public class GameItem : MonoBehaviour
 
 	public virtual void OnMouseDown ()
 	{
-		PickUp();
+		if (pickUpOnClick)
+			PickUp();
 	}
 
 	public virtual void PickUp ()
