@@ -58,9 +58,9 @@ public class GameMenuScreenHome : MonoBehaviour
 		GameMenuItem gameMenuItem = null;
 		for (int i = 0; (i < gameMenuItemList.Length); i++)
 		{
-			// Items that are already inactive are skipped. An item deactivated below therefore
-			// stays out of later hides and reveals.
-			if (!gameMenuItemList[i].activeSelf)
+			// Inactive items are skipped, except Start and Continue, which are chosen again on
+			// every reveal by the saved scene (a reset of progress brings Start back).
+			if (!gameMenuItemList[i].activeSelf && gameMenuItemList[i].name != "Start" && gameMenuItemList[i].name != "Continue")
 			{
 				continue;
 			}
