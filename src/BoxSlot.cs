@@ -95,7 +95,8 @@ public class BoxSlot : MonoBehaviour
 			
 			if (rollingSound != null) {
 				yield return new WaitForSeconds(0.1f);
-				AudioManager.Play(rollingSound, true);
+				// A short last roll may have landed (and stopped the sound) during the wait.
+				if (adding) AudioManager.Play(rollingSound, true);
 			}
 			GameManager.OKToExit();
 		} else {

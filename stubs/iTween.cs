@@ -153,7 +153,7 @@ public class iTween : MonoBehaviour
             if (done) return;
         }
         elapsed += Time.deltaTime;
-        float t = Math.Min(1, elapsed / time);
+        float t = elapsed + 1e-5f >= time ? 1 : elapsed / time;
         Apply(Ease(t));
         if (t < 1) return;
         if (pingPong)
