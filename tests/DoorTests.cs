@@ -25,10 +25,10 @@ public class DoorTests : GameTest
     [Fact]
     public void ADoorOpensIntoItsSceneAndGoingBackClosesIt()
     {
-        Game.Scenes["CottageLivingRoom"] = (m => m.goBackScene = "CottageOverview",
-            () => Notify(NewDoor("Cottage", Host.Node("CottageDoor").With<CottageDoor>().gameObject).transform.parent.gameObject));
         GameObject door = null;
         Game.Start("CottageOverview", null, () => door = NewDoor("Cottage", null, d => { d.gotoScene = "CottageLivingRoom"; d.openDelay = 0.3f; }));
+        Game.Scenes["CottageLivingRoom"] = (m => m.goBackScene = "CottageOverview",
+            () => Notify(NewDoor("Cottage", Host.Node("CottageDoor").With<CottageDoor>().gameObject).transform.parent.gameObject));
         Toggle(door);
         Engine.Run(0.3f);
         Assert.True(IsOpen(door) && Saved("Cottage"));

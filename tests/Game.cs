@@ -71,6 +71,7 @@ public static class Game
         Engine.Errors.Clear();
         Engine.OpenedUrls.Clear();
         Engine.PointerOverUI = false;
+        Scenes.Clear();
         return Load(scene, manager, objects);
     }
 

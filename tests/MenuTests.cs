@@ -123,9 +123,9 @@ public class MenuTests : GameTest
     [Fact]
     public void UnlockedVideoPlaysAndReturnsToTheVideosScreen()
     {
+        Open(() => State.video1Unlocked = true);
         Game.Scenes["Video1"] = (null, () => Host.Node("Video").AddComponent<VideoController>());
         Game.Scenes["VideoExit"] = (null, () => Host.Node("Exit").AddComponent<VideoExit>());
-        Open(() => State.video1Unlocked = true);
         Go("Videos");
         Assert.True(O("Video1").GetComponent<Renderer>().enabled && !O("Video2").GetComponent<Renderer>().enabled);
         Engine.Click(O("Video2"));

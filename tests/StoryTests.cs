@@ -4,9 +4,8 @@ using UnityEngine;
 using Xunit;
 
 // Helpers; later tests must not build this test's scenes.
-public abstract class StoryKit : GameTest, IDisposable
+public abstract class StoryKit : GameTest
 {
-	public new void Dispose() { Game.Scenes.Clear(); base.Dispose(); }
 	public static void Level(string name)
 	{
 		for (int i = 0; i < 5000 && Application.loadedLevelName != name; i++) Engine.Step();
