@@ -215,6 +215,8 @@ public class OptionsButton : MonoBehaviour
             StartCoroutine(CheckRestorePurchase());
         }
 
+        // Clearing the recorded status lets the poller report a status that repeats the last try's.
+        restorePurchaseStatus = string.Empty;
         // Restore the purchase.
         BlackIslandStore.restore();
     }

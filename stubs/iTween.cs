@@ -106,6 +106,8 @@ public class iTween : MonoBehaviour
             case "rotate":
                 from = transform.rotation.eulerAngles;
                 to = relative ? from + Given("amount", Vector3.zero) * 360 : Given("rotation", from);
+                // RotateTo turns the short way: the target is taken within 180 degrees of the start.
+                if (!relative) to.z = from.z + ((to.z - from.z) % 360 + 540) % 360 - 180;
                 break;
             case "color":
                 renderers = GetComponentsInChildren<Renderer>();

@@ -52,5 +52,8 @@ public class OptionsTests : GameTest
         Assert.False(State.purchased);
         GameObject.Find("MessageManager").GetComponent<MessageManager>().BoxOkButtonClick();
         Assert.Null(Box());
+        Engine.Click(restore);
+        Engine.Run(0.3f);
+        Assert.Equal("Restoring purchase failed. [OK]", Box());
     }
 }

@@ -41,7 +41,9 @@ public class PadlockTests : GameTest
         Clicks(sw[0], 4);
         Clicks(num[0], 10);
         Assert.True(State.shedPadLock1TurnPosList[0] == 0 && num[0].transform.position.y == 0);
-        Clicks(sw[1], 2); Clicks(num[1], 3);
+        Clicks(sw[1], 1); Engine.Click(sw[1]);
+        for (int i = 0; i < 10; i++) { Engine.Step(); Assert.InRange(sw[1].transform.rotation.eulerAngles.z, 269.9f, 333.1f); }
+        Engine.Run(0.45f); Clicks(num[1], 3);
         Game.Load("ShedPadLock", null, Scene);
         Assert.Equal(270, sw[1].transform.rotation.eulerAngles.z, 2);
         Assert.Equal(300, num[1].transform.position.y, 2);
