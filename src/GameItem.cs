@@ -15,12 +15,6 @@ public class GameItem : MonoBehaviour
 	[System.NonSerialized]
 	static Hashtable pickupState = new Hashtable();
 
-	/// <summary>
-	/// False for an item that only another item frees, such as the stuck tube in the sink that the
-	/// knife cuts loose (InventoryKnife calls PickUp).
-	/// </summary>
-	public bool pickUpOnClick = true;
-
 	public virtual void Start ()
 	{
 		if (GetPickupState(gameObject.name))
@@ -29,8 +23,7 @@ public class GameItem : MonoBehaviour
 
 	public virtual void OnMouseDown ()
 	{
-		if (pickUpOnClick)
-			PickUp();
+		PickUp();
 	}
 
 	public virtual void PickUp ()

@@ -1,6 +1,9 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
@@ -61,14 +64,19 @@ public class CreditsTests : GameTest
         var input = credits.emailInput.GetComponent<InputField>();
         var asked = new List<string>();
         int status = 200, port = new System.Random().Next(20000, 60000);
-        var listener = new HttpListener();
-        listener.Prefixes.Add("http://+:" + port + "/");
+        var listener = new TcpListener(IPAddress.Loopback, port);
         listener.Start();
         new Thread(() =>
         {
-            for (HttpListenerContext c; listener.IsListening;)
-                try { asked.Add((c = listener.GetContext()).Request.RawUrl); if (status > 0) { c.Response.StatusCode = status; c.Response.Close(); } }
-                catch (System.Exception) { }
+            // A proxy's request line names the whole address: "GET http://host/path HTTP/1.1".
+            for (TcpClient c; ;)
+                try
+                {
+                    NetworkStream stream = (c = listener.AcceptTcpClient()).GetStream();
+                    asked.Add(new StreamReader(stream).ReadLine().Split(' ')[1]);
+                    if (status > 0) { stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 " + status + " X\r\nContent-Length: 0\r\n\r\n")); c.Close(); }
+                }
+                catch (System.Exception) { return; }
         }) { IsBackground = true }.Start();
         IWebProxy proxy = HttpClient.DefaultProxy;
         HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
@@ -98,7 +106,7 @@ public class CreditsTests : GameTest
         finally
         {
             HttpClient.DefaultProxy = proxy;
-            listener.Close();
+            listener.Stop();
         }
     }
 

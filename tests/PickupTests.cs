@@ -4,7 +4,7 @@ using static ItemPlay;
 
 public class PickupTests : GameTest
 {
-    static GameObject anchor, highlight, can, bubble, cork, tube;
+    static GameObject anchor, highlight, can, bubble, cork, tube, spot;
 
     static void Beach()
     {
@@ -65,18 +65,18 @@ public class PickupTests : GameTest
 
     static void Sink()
     {
-        At(tube = Host.Sprite("Tube"), 0, 600).AddComponent<GameItem>().pickUpOnClick = false;
-        tube.AddComponent<SinkTube>().stuckedMessage = "stuck";
+        At(tube = Host.Sprite("Tube"), 0, 600).AddComponent<GameItem>();
+        At(spot = Host.Sprite("SinkTube"), 0, 600).AddComponent<SinkTube>().stuckedMessage = "stuck";
     }
 
     [Fact]
     public void TheStuckTubeInTheSinkIsTakenOnlyWithTheKnife()
     {
         Game.Start("FishingHarbourBouthouseSink", null, Sink);
-        Engine.Click(tube);
+        Engine.Click(spot);
         Assert.True(Says("stuck") && tube.activeSelf && !Has("Tube"));
         Game.Hold("Knife");
-        Use("Knife", tube);
+        Use("Knife", spot);
         Assert.True(!tube.activeSelf && Has("Tube") && Has("Knife"));
         Engine.Run(2.5f);
         Game.Load("FishingHarbourBouthouseSink", null, Sink);

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Helpers; later tests must not build this test's scenes.
+// Helpers for the story, chapter and effect tests.
 public abstract class StoryKit : GameTest
 {
 	public static void Level(string name)
