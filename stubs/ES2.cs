@@ -1,7 +1,7 @@
 // Replacement for the save-file library the scripts use (ES2, ES2Writer), written from its callers:
 // values of the stored types (bool, int, string, Vector2) under tags in a real file in
 // Application.persistentDataPath. A path is "file?tag=name"; a path without a tag is the whole file.
-// The file is plain text, one "tag<TAB>value" line per tag.
+// Delete always deletes the whole file. The file is plain text, one "tag<TAB>value" line per tag.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -33,14 +33,8 @@ public static class ES2
 
     public static void Delete(string path)
     {
-        string file = FilePath(path, out string tag);
-        if (tag == null) { if (File.Exists(file)) File.Delete(file); }
-        else if (File.Exists(file))
-        {
-            Dictionary<string, string> lines = Read(file);
-            lines.Remove(tag);
-            File.WriteAllLines(file, lines.Select(l => l.Key + "\t" + l.Value));
-        }
+        string file = FilePath(path, out _);
+        if (File.Exists(file)) File.Delete(file);
     }
 
     internal static string FilePath(string path, out string tag)

@@ -6,7 +6,7 @@ using System.Collections;
 namespace UnityScript.Lang
 {
     /// <summary>A growable list of any values.</summary>
-    public class Array : IEnumerable
+    public class Array
     {
         readonly ArrayList items = new ArrayList();
 
@@ -37,8 +37,6 @@ namespace UnityScript.Lang
         public void RemoveAt(int index) { items.RemoveAt(index); }
 
         public void Reverse() { items.Reverse(); }
-
-        public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
     }
 
     public static class UnityBuiltins

@@ -1,5 +1,5 @@
 // Replacement for the tweening library the scripts use (iTween, iTweenPath), written from its
-// callers. Each tween is a component on the object that moves, scales, turns or recolours it
+// callers. Each tween is a component on the object that moves, scales, turns or fades it
 // through the frame loop on simulated time, with the keys the scripts pass (any case): x, y, z,
 // position, amount, scale, a, time, speed, delay, easetype, looptype, oncomplete, oncompletetarget.
 using System;
@@ -36,7 +36,7 @@ public class iTween : MonoBehaviour
     public static void RotateTo(GameObject target, Hashtable args) { Launch(target, "rotate", false, args); }
     /// <summary>Turns by x, y and z whole turns (each value times 360 degrees).</summary>
     public static void RotateBy(GameObject target, Hashtable args) { Launch(target, "rotate", true, args); }
-    /// <summary>Recolours the renderers of the object and its children.</summary>
+    /// <summary>Fades the renderers of the object and its children to alpha a; the other channels stay.</summary>
     public static void ColorTo(GameObject target, Hashtable args) { Launch(target, "color", false, args); }
 
     public static void Stop(GameObject target)
@@ -105,14 +105,14 @@ public class iTween : MonoBehaviour
                 break;
             case "rotate":
                 from = transform.rotation.eulerAngles;
-                to = relative ? from + Given("amount", Vector3.zero) * 360 : Given("rotation", from);
+                to = relative ? from + Given("amount", Vector3.zero) * 360 : new Vector3(Number("x", from.x), Number("y", from.y), Number("z", from.z));
                 // RotateTo turns the short way: the target is taken within 180 degrees of the start.
                 if (!relative) to.z = from.z + ((to.z - from.z) % 360 + 540) % 360 - 180;
                 break;
             case "color":
                 renderers = GetComponentsInChildren<Renderer>();
                 fromColors = renderers.Select(r => r.material.color).ToArray();
-                toColors = fromColors.Select(c => new Color(Number("r", c.r), Number("g", c.g), Number("b", c.b), Number("a", c.a))).ToArray();
+                toColors = fromColors.Select(c => new Color(c.r, c.g, c.b, Number("a", c.a))).ToArray();
                 break;
         }
         if (args.ContainsKey("speed") && !args.ContainsKey("time")) time = Vector3.Distance(from, to) / Number("speed", 1);

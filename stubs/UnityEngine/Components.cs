@@ -18,7 +18,7 @@ namespace UnityEngine
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 
-        public Color GetColor(string name) { return colors.TryGetValue(name, out Color c) ? c : Color.white; }
+        Color GetColor(string name) { return colors.TryGetValue(name, out Color c) ? c : Color.white; }
 
         public void SetColor(string name, Color value) { colors[name] = value; }
 
@@ -38,7 +38,7 @@ namespace UnityEngine
         public string sortingLayerName { get; set; } = string.Empty;
         /// <summary>The host's part: the size of the sprite before scaling.</summary>
         public Vector2 spriteSize { get; set; }
-        public Material material { get { return ownMaterial; } set { ownMaterial = value; } }
+        public Material material { get { return ownMaterial; } }
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(transform.lossyScale, spriteSize)); } }
 
         internal override Component CloneFor(GameObject owner)
@@ -71,20 +71,7 @@ namespace UnityEngine
         public bool OverlapPoint(Vector2 point) { return box.Contains(point); }
     }
 
-    public class BoxCollider2D : Collider2D
-    {
-        public Vector2 size { get; set; }
-
-        internal override Bounds box
-        {
-            get
-            {
-                Bounds b = base.box;
-                if (size != Vector2.zero) b.size = Vector3.Scale(transform.lossyScale, size);
-                return b;
-            }
-        }
-    }
+    public class BoxCollider2D : Collider2D { }
 
     /// <summary>An orthographic camera: Screen.width × Screen.height pixels over 2 × orthographicSize world units of height.</summary>
     public class Camera : Behaviour
@@ -155,9 +142,8 @@ namespace UnityEngine
     public static class Cursor
     {
         public static bool visible { get; set; } = true;
-        public static Texture2D texture { get; private set; }
 
-        public static void SetCursor(Texture2D cursorTexture, Vector2 hotspot, CursorMode mode) { texture = cursorTexture; }
+        public static void SetCursor(Texture2D cursorTexture, Vector2 hotspot, CursorMode mode) { }
     }
 
     public class Texture2D : Object

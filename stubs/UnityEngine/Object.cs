@@ -59,8 +59,6 @@ namespace UnityEngine
         internal bool keptOnLoad;
         Transform ownTransform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -74,7 +72,7 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public bool activeSelf { get { return activeFlag; } }
 
-        public bool activeInHierarchy
+        bool activeInHierarchy
         {
             get { return activeFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
@@ -134,8 +132,6 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() { return components.OfType<T>().Where(c => !((Component)(object)c).destroyed).ToArray(); }
 
-        public Component[] GetComponentsInChildren(Type type) { return ActiveTree().SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
-
         public T[] GetComponentsInChildren<T>() { return ActiveTree().SelectMany(g => g.GetComponents<T>()).ToArray(); }
 
         IEnumerable<GameObject> ActiveTree()
@@ -165,7 +161,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }

@@ -44,7 +44,6 @@ namespace UnityEngine.UI
         float fadeFrom, fadeTo, fadeTime, fadeElapsed;
         bool fadeUnscaled, fading;
 
-        public Color color { get; set; } = Color.white;
         public CanvasRenderer canvasRenderer { get { return alphaRecord; } }
 
         public RectTransform rectTransform
@@ -86,7 +85,7 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text { get; set; } = string.Empty;
-        public int fontSize { get; set; } = 40;
+        int fontSize { get; set; } = 40;
 
         float charWidth { get { return fontSize * 0.5f; } }
 
