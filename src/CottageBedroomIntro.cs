@@ -77,9 +77,9 @@ public class CottageBedroomIntro : MonoBehaviour
 	 		darkBg.GetComponent<Renderer>().material.color = darkColor;
 	 		iTween.ColorTo(darkBg, iTween.Hash("a", on ? darkBgOrgAlpha : 0, "easeType", "linear", "time", fadeTime));
 		}
- 		// With a fade out, the renderer is disabled immediately, so the fade to clear is not
- 		// visible unless it is re-enabled elsewhere.
- 		darkBg.GetComponent<Renderer>().enabled = on;
+		// With a fade, the renderer stays enabled so the fade is seen.
+		else
+			darkBg.GetComponent<Renderer>().enabled = on;
 	}
 
 	public virtual void  SetToDark(bool on)

@@ -403,8 +403,8 @@ public class GameManager : MonoBehaviour {
 		goBackButton.GetComponent<Renderer>().enabled = show && gameManager.showGoBackButton == true && gameManager.goBackScene != string.Empty;
 		goBackButton.GetComponent<Collider2D>().enabled = show && gameManager.showGoBackButton == true && gameManager.goBackScene != string.Empty;
 	
-		menuButton.GetComponent<Renderer>().enabled = show;
-		menuButton.GetComponent<Collider2D>().enabled = show;
+		menuButton.GetComponent<Renderer>().enabled = show && gameManager.showMenuButton;
+		menuButton.GetComponent<Collider2D>().enabled = show && gameManager.showMenuButton;
 	}
 	/// <summary>
 	/// Shows the HUD.

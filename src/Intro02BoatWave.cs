@@ -10,6 +10,7 @@ public class Intro02BoatWave : MonoBehaviour {
 	private float height;
 	private float moveDelta;
 	private Vector3 orgPosition;
+	private float orgScaleY;
 	
 	public virtual void Start () {
 	    height = GetComponent<Renderer>().bounds.size.y;
@@ -17,6 +18,7 @@ public class Intro02BoatWave : MonoBehaviour {
 	    // lost height keeps the bottom edge in place. E.g. height 4 and 0.75 give a move of 0.5.
 	    moveDelta = (1 - skewToPercent) * height / 2; 
 	    orgPosition = gameObject.transform.position;
+	    orgScaleY = gameObject.transform.localScale.y;
 		StartCoroutine(Run());
 	}
 	
@@ -42,10 +44,10 @@ public class Intro02BoatWave : MonoBehaviour {
 			));
 			yield return(new WaitForSeconds(skewTime / 2));
 	    	
-			// Scale and position return to absolute values, so drift from earlier cycles never
+			// Scale and position return to their starting values, so drift from earlier cycles never
 			// builds up.
 			iTween.ScaleTo(gameObject, iTween.Hash(
-				"y", 1,
+				"y", orgScaleY,
 				"easeType", "easeInOutQuad",
 				"time", skewTime / 2,
 				"looptype", "none"

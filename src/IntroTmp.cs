@@ -105,16 +105,15 @@ public class IntroTmp : MonoBehaviour {
 	}
 	
 	public void SetFadeWhite() {
-		// Color channels are in 0 to 1, so 255 gives a value far above full brightness.
-		var red = 255;
+		var red = 1;
 		var redColor = fade.GetComponent<UnityEngine.GUITexture>().color;
 		redColor.r = red;
 		fade.GetComponent<UnityEngine.GUITexture>().color = redColor;
-		var green = 255;
+		var green = 1;
 		var greenColor = fade.GetComponent<UnityEngine.GUITexture>().color;
 		greenColor.g = green;
 		fade.GetComponent<UnityEngine.GUITexture>().color = greenColor;
-		var blue = 255;
+		var blue = 1;
 		var blueColor = fade.GetComponent<UnityEngine.GUITexture>().color;
 		blueColor.b = blue;
 		fade.GetComponent<UnityEngine.GUITexture>().color = blueColor;

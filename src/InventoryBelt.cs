@@ -41,10 +41,11 @@ public class InventoryBelt : MonoBehaviour {
 				if(collidedObject.name == "Fireplace") {
 					fireplace = collidedObject;
 				}
-				else {
-					// A grandchild hit still resolves to its direct parent here, which then must
-					// carry the Door component.
+				else if(collidedObject.transform.parent.gameObject.name == "Fireplace") {
 					fireplace = collidedObject.transform.parent.gameObject;
+				}
+				else {
+					fireplace = collidedObject.transform.parent.parent.gameObject;
 				}
 							
 				fireplace.GetComponent<Door>().Open();

@@ -32,7 +32,7 @@ public class Memory : MonoBehaviour
 		}
 		else
 		{
-			if( !bgOpen.activeSelf )
+			if( !bgOpen.activeSelf && !State.shedIntroShown )
 			{
 				hasRun = false;
 				Reset();

@@ -248,9 +248,9 @@ public class State
 		{
 			for (j = 0; j < cottageSafeboxButtonStateList.GetLength(1); j++)
 			{
-				if (ES2.Exists(FileParam("cottageSafeboxButtonStateList-" + i + j)))
+				if (ES2.Exists(FileParam("cottageSafeboxButtonStateList-" + i + "-" + j)))
 				{
-					cottageSafeboxButtonStateList[i, j] = ES2.Load<int>(FileParam("cottageSafeboxButtonStateList-" + i + j));
+					cottageSafeboxButtonStateList[i, j] = ES2.Load<int>(FileParam("cottageSafeboxButtonStateList-" + i + "-" + j));
 				}
 				else
 				{
@@ -332,7 +332,7 @@ public class State
 		{
 			for (var j = 0; j < cottageSafeboxButtonStateList.GetLength(1); j++)
 			{
-				saveBuilder.Write(cottageSafeboxButtonStateList[i, j], "cottageSafeboxButtonStateList-" + i + j);
+				saveBuilder.Write(cottageSafeboxButtonStateList[i, j], "cottageSafeboxButtonStateList-" + i + "-" + j);
 			}
 		}
 		

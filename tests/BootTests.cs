@@ -38,9 +38,9 @@ public class BootTests : GameTest
         Assert.False(GameObject.Find("InventoryButton").GetComponent<Collider2D>().enabled);
         Assert.True(Shown("MapButton") && Shown("GoBackButton") && Shown("MenuButton"));
 
-        Game.Load("BeachTent", m => m.showMapButton = false);
-        Assert.True(Shown("InventoryButton") && Shown("MenuButton"));
-        Assert.False(Shown("MapButton") || Shown("GoBackButton"));
+        Game.Load("BeachTent", m => { m.showMapButton = false; m.showMenuButton = false; });
+        Assert.True(Shown("InventoryButton"));
+        Assert.False(Shown("MapButton") || Shown("GoBackButton") || Shown("MenuButton"));
         Assert.False(GameObject.Find("GoBackButton").GetComponent<Collider2D>().enabled);
         Assert.Equal("", GameObject.Find("GoBackButton").GetComponent<GoBackButton>().goBackScene);
     }

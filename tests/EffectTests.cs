@@ -42,17 +42,19 @@ public class EffectTests : StoryKit
 		{
 			swing = Host.Sprite("Swing").With<Tween>(t => { t.swing = true; t.swingTime = 1; t.swingXDelta = 20; }).transform;
 			mover = Host.Sprite("Mover").With<Tween>(t => { t.move = t.scale = true; t.moveBy = new Vector3(100, 0); t.scaleTo = new Vector3(2, 2, 1); }).transform;
-			boat = Host.Sprite("Boat").With<Intro02BoatWave>(w => w.skewTime = 2).transform;
+			boat = Host.Sprite("Boat").transform;
+			boat.localScale = new Vector3(1, 2, 1);
+			boat.gameObject.With<Intro02BoatWave>(w => w.skewTime = 2);
 			lamp = Host.Sprite("Lamp").With<CaveStairsLamp>(l => l.moveTime = 1).transform;
 		});
 		var spots = new Vector3[4];
 		for (int s = 1; s <= 8; s++)
 		{
 			Engine.Run(0.5f);
-			Assert.Equal(-50, boat.position.y - 50 * boat.localScale.y, 2);
+			Assert.Equal(-100, boat.position.y - 50 * boat.localScale.y, 2);
 			if (s % 2 == 1) continue;
 			spots[s / 2 - 1] = lamp.position;
-			Assert.Equal(s % 4 == 2 ? 0.75f : 1, boat.localScale.y, 2);
+			Assert.Equal(s % 4 == 2 ? 1.5f : 2, boat.localScale.y, 2);
 			Assert.Equal(s % 4 == 2 ? 10 : 0, swing.position.x, 0);
 		}
 		Assert.True(mover.position == new Vector3(100, 0) && mover.localScale == new Vector3(2, 2, 1));

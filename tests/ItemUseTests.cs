@@ -133,15 +133,16 @@ public class ItemUseTests : GameTest
     {
         Game.Start("BeachOverview");
         Game.Hold("Belt", "Crowbar", "RopeAnchor", "GasCan");
-        GameObject open = null, closed = null;
+        GameObject open = null, closed = null, grate = null;
         Game.Load("CottageBedroom", null, () =>
         {
             GameObject fireplace = Host.Node("Fireplace");
             open = Host.Sprite("Open", fireplace);
             closed = Host.Sprite("Closed", fireplace);
+            grate = At(Host.Sprite("Grate", Host.Node("Frame", fireplace)), 300, 0);
             At(fireplace, 0, 600).With<Door>(d => { d.opened = open; d.closed = closed; d.stateName = "Fireplace"; });
         });
-        Use("Belt", closed, "openFireplaceMessage");
+        Use("Belt", grate, "openFireplaceMessage");
         Assert.True(State.beltUsed && !Has("Belt") && open.activeSelf && !closed.activeSelf);
         Use("RopeAnchor", Scene("ObservationPostOverview", "ObservationPost")[0], "throwMessage");
         Assert.True(State.observationPostRopeThrown && !Has("RopeAnchor"));

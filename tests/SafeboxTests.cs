@@ -47,7 +47,7 @@ public class SafeboxTests : GameTest
         Assert.True(Game.Says("safeOpen"));
         Engine.Run(1.5f);
         Assert.True(opened.activeSelf && !Saved<bool>("door-locked-CottageSafebox"));
-        Assert.Equal(SafeboxButton.STATE_UNLOCKED, Saved<int>("cottageSafeboxButtonStateList-22"));
+        Assert.Equal(SafeboxButton.STATE_UNLOCKED, Saved<int>("cottageSafeboxButtonStateList-2-2"));
 
         Game.Load("CottageSafebox", null, Scene);
         Engine.Run(1.1f);
@@ -75,6 +75,6 @@ public class SafeboxTests : GameTest
         Assert.True(Shown(reset, "Pressed") && !Shown(reset, "Up"));
         Clicks(reset, 1, 1.1f);
         Assert.True(Shown(reset, "Up") && Empty(2) && !Empty(0) && !Empty(1) && !Picked(8) && State.cottageSafeboxSelectedButtonPos.x == -1);
-        Assert.Equal(SafeboxButton.STATE_UNSELECTED, Saved<int>("cottageSafeboxButtonStateList-02"));
+        Assert.Equal(SafeboxButton.STATE_UNSELECTED, Saved<int>("cottageSafeboxButtonStateList-0-2"));
     }
 }

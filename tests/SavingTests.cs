@@ -42,7 +42,7 @@ public class SavingTests : GameTest
         State.video3Unlocked = State.video3Shown = State.hasMap = State.caveAlarmOpen = true;
         State.currentScene = "BeachSea";
         State.shedPadLock2NumberList[1] = 4;
-        State.cottageSafeboxButtonStateList[3, 4] = SafeboxButton.STATE_DOWN;
+        State.cottageSafeboxButtonStateList[3, 4] = State.cottageSafeboxButtonStateList[1, 11] = SafeboxButton.STATE_DOWN;
         State.cottageSafeboxSelectedButtonPos = new Vector2(3, 4);
         string saved = State.Serialize();
         State.Save();

@@ -128,6 +128,11 @@ public class StoryTests : StoryKit
 		Game.Load("CottageShed", null, shed);
 		Engine.Run(1.5f);
 		Assert.False(Shown(memory));
+		Door.Close("Shed");
+		Game.Load("CottageShed", null, shed);
+		Engine.Click(closed);
+		Engine.Run(1.5f);
+		Assert.False(Shown(memory));
 	}
 
 	[Fact]
