@@ -94,7 +94,7 @@ public static class Host
         messages.overlay = Node("Overlay", messageManager);
         messages.subtitle = Label("Subtitle", messageManager).gameObject;
         messages.subtitleMessage = Label("SubtitleMessage", messages.subtitle).gameObject;
-        messages.box = Node("Box", messageManager);
+        messages.box = Node("MessageBox", messageManager);
         messages.boxMessage = Label("BoxMessage", messages.box).gameObject;
         messages.boxOkButton = Sprite("BoxOkButton", messages.box);
 
