@@ -36,10 +36,10 @@ public class GameMenu : MonoBehaviour
 	public virtual void Start()
 	{
 		GameObject gameMenuScreen = null;
-		for (float i = 0; (i < gameMenuScreenList.Length); i += 1)
+		for (int i = 0; (i < gameMenuScreenList.Length); i++)
 		{
-			gameMenuScreen = gameMenuScreenList[(int)i];
-			if (((UnityEngine.Object)gameMenuScreen).name == "Home")
+			gameMenuScreen = gameMenuScreenList[i];
+			if (gameMenuScreen.name == "Home")
 			{
 				// Every screen is hidden without effects first, so that the reveal below starts
 				// from a known hidden state.
@@ -52,11 +52,8 @@ public class GameMenu : MonoBehaviour
 		}
 		// The blurred background starts transparent. Only non-Home screens fade it in.
 		Color color = bgBlurred.GetComponent<Renderer>().material.color;
-		float a;
-		Color color2;
-		a = 0f;
-		color.a = a;
-		color2 = (bgBlurred.GetComponent<Renderer>().material.color = color);
+		color.a = 0f;
+		bgBlurred.GetComponent<Renderer>().material.color = color;
 		if (showScreenOnStart != string.Empty)
 		{
 			string screenName = showScreenOnStart;
@@ -85,54 +82,44 @@ public class GameMenu : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator ShowScreen(string screenName, bool effects)
 	{
-		bool flag;
-		flag = true;
 		if (screenName == currentScreenName)
 		{
 			yield break;
 		}
-		if (changingScreen == flag)
+		if (changingScreen)
 		{
 			yield break;
 		}
-		changingScreen = flag;
+		changingScreen = true;
 		// Exiting is blocked until the swap ends. A Hide or Reveal that fails partway leaves
 		// exiting blocked and changingScreen stuck at true.
 		GameManager.NotOKToExit();
 		GameObject gameMenuScreen = null;
-		GameObject gameMenuItem = null;
-		int i;
-		i = 0;
+		int i = 0;
 		// Leaving a non-Home screen fades the background out. On the first call currentScreenName
 		// is empty, which also counts as non-Home.
 		if (currentScreenName != "Home")
 		{
-			if (effects == flag)
+			if (effects)
 			{
 				Color color = bgBlurred.GetComponent<Renderer>().material.color;
-				float a;
-				Color color2;
-				a = 1f;
-				color.a = a;
-				color2 = (bgBlurred.GetComponent<Renderer>().material.color = color);
+				color.a = 1f;
+				bgBlurred.GetComponent<Renderer>().material.color = color;
 				iTween.ColorTo(bgBlurred, iTween.Hash("a", 0, "time", GameMenuScreen.HIDE_TIME, "easeType", "easeInQuad"));
 			}
 			else
 			{
-				Color color3 = bgBlurred.GetComponent<Renderer>().material.color;
-				float a2;
-				Color color4;
-				a2 = 0f;
-				color3.a = a2;
-				color4 = (bgBlurred.GetComponent<Renderer>().material.color = color3);
+				Color color = bgBlurred.GetComponent<Renderer>().material.color;
+				color.a = 0f;
+				bgBlurred.GetComponent<Renderer>().material.color = color;
 			}
 		}
 		i=0;
 		while(i < gameMenuScreenList.Length) {
 			gameMenuScreen = gameMenuScreenList[i];
-			if (((UnityEngine.Object)gameMenuScreen).name == currentScreenName)
+			if (gameMenuScreen.name == currentScreenName)
 			{
-				if (((UnityEngine.Object)gameMenuScreen).name == "Home")
+				if (gameMenuScreen.name == "Home")
 				{
 					StartCoroutine_Auto(((GameMenuScreenHome)gameMenuScreen.GetComponent(typeof(GameMenuScreenHome))).Hide(effects));
 				}
@@ -146,7 +133,7 @@ public class GameMenu : MonoBehaviour
 			}
 			i++;
 		}
-		if (effects == flag)
+		if (effects)
 		{
 			if (currentScreenName == "Home")
 			{
@@ -162,32 +149,26 @@ public class GameMenu : MonoBehaviour
 		// Any screen other than Home shows the blurred background behind it.
 		if (screenName != "Home")
 		{
-			if (effects == flag)
+			if (effects)
 			{
-				Color color5 = bgBlurred.GetComponent<Renderer>().material.color;
-				float a3;
-				Color color6;
-				a3 = 0f;
-				color5.a = a3;
-				color6 = (bgBlurred.GetComponent<Renderer>().material.color = color5);
+				Color color = bgBlurred.GetComponent<Renderer>().material.color;
+				color.a = 0f;
+				bgBlurred.GetComponent<Renderer>().material.color = color;
 				iTween.ColorTo(bgBlurred, iTween.Hash("a", 1, "time", GameMenuScreen.REVEAL_TIME, "easeType", "easeInQuad"));
 			}
 			else
 			{
-				Color color7 = bgBlurred.GetComponent<Renderer>().material.color;
-				float a4;
-				Color color8;
-				a4 = 1f;
-				color7.a = a4;
-				color8 = (bgBlurred.GetComponent<Renderer>().material.color = color7);
+				Color color = bgBlurred.GetComponent<Renderer>().material.color;
+				color.a = 1f;
+				bgBlurred.GetComponent<Renderer>().material.color = color;
 			}
 		}
 		i=0;
 		while(i < gameMenuScreenList.Length) {
 			gameMenuScreen = gameMenuScreenList[i];
-			if (((UnityEngine.Object)gameMenuScreen).name == screenName)
+			if (gameMenuScreen.name == screenName)
 			{
-				if (((UnityEngine.Object)gameMenuScreen).name == "Home")
+				if (gameMenuScreen.name == "Home")
 				{
 					StartCoroutine_Auto(((GameMenuScreenHome)gameMenuScreen.GetComponent(typeof(GameMenuScreenHome))).Reveal(effects));
 				}
@@ -199,7 +180,7 @@ public class GameMenu : MonoBehaviour
 			}
 			i++;
 		}
-		if (effects == flag)
+		if (effects)
 		{
 			if (screenName == "Home")
 			{

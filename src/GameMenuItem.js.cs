@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityScript.Lang;
 
 /// <summary>
 /// One Home menu item. It slides in horizontally from off-screen, and its GameObject name decides
@@ -38,14 +37,14 @@ public class GameMenuItem : MonoBehaviour
 	public virtual void Awake()
 	{
 		// The position at Awake is the resting place that Reveal slides back to.
-		orgPos = ((Component)this).transform.position;
+		orgPos = transform.position;
 		screenDimensions = GameManager.GetScreenSizeInWorldCoords();
 	}
 	
 	public virtual void Start()
 	{
 		gameMenu = GameObject.Find("GameMenu");
-		if (((UnityEngine.Object)this).name == "Quit")
+		if (name == "Quit")
 		{
 		}
 	}
@@ -62,21 +61,21 @@ public class GameMenuItem : MonoBehaviour
 		}
 		// "Start", "Continue" and "Quit" are reserved names. Any other name is treated as the name
 		// of a screen to show.
-		if (((UnityEngine.Object)this).name == "Start")
+		if (name == "Start")
 		{
 			((GameMenu)gameMenu.GetComponent(typeof(GameMenu))).GotoScene("Intro");
 		}
-		else if (((UnityEngine.Object)this).name == "Continue")
+		else if (name == "Continue")
 		{
 			((GameMenu)gameMenu.GetComponent(typeof(GameMenu))).GotoScene(State.currentScene);
 		}
-		else if (((UnityEngine.Object)this).name == "Quit")
+		else if (name == "Quit")
 		{
 			StartCoroutine_Auto(GameManager.Exit());
 		}
 		else
 		{
-			StartCoroutine_Auto(((GameMenu)gameMenu.GetComponent(typeof(GameMenu))).ShowScreen(((UnityEngine.Object)this).name));
+			StartCoroutine_Auto(((GameMenu)gameMenu.GetComponent(typeof(GameMenu))).ShowScreen(name));
 		}
 		if (pressSound != null)
 		{
@@ -86,45 +85,34 @@ public class GameMenuItem : MonoBehaviour
 	
 	public virtual IEnumerator Reveal(bool effects)
 	{
-		bool flag;
-		flag = true;
 		if (!hidden)
 		{
 			yield break;
 		}
-		if (effects == flag)
+		if (effects)
 		{
-			Vector3 vector = gameObject.transform.position;
-			float a;
-			Vector3 vector2;
+			Vector3 position = gameObject.transform.position;
 			// The off-screen x lies half a screen width beyond the left edge, plus 1000 units of
 			// margin. For example, a width of 20 gives -1010.
-			a = -screenDimensions.x / 2f - 1000f;
-			vector.x = a;
-			vector2 = (((Component)this).gameObject.transform.position = vector);
+			position.x = -screenDimensions.x / 2f - 1000f;
+			gameObject.transform.position = position;
 			if (revealDirection == "right")
 			{
-				Vector3 vector3 = ((Component)this).gameObject.transform.position;
-				float a2;
-				Vector3 vector4;
+				Vector3 mirroredPosition = gameObject.transform.position;
 				// Mirroring the x across zero puts the start point on the right edge, for example
 				// 1010.
-				a2 = -((Component)this).gameObject.transform.position.x;
-				vector3.x = a2;
-				vector4 = (((Component)this).gameObject.transform.position = vector3);
+				mirroredPosition.x = -gameObject.transform.position.x;
+				gameObject.transform.position = mirroredPosition;
 			}
 			// Only x is tweened, so y and z keep their current values.
-			iTween.MoveTo(((Component)this).gameObject, iTween.Hash("x", orgPos.x, "time", REVEAL_TIME, "easeType", "easeOutQuad"));
+			iTween.MoveTo(gameObject, iTween.Hash("x", orgPos.x, "time", REVEAL_TIME, "easeType", "easeOutQuad"));
 			yield return new WaitForSeconds(REVEAL_TIME);
 		}
 		else
 		{
-			Vector3 vector5 = ((Component)this).gameObject.transform.position;
-			float a3;
-			Vector3 vector6;
-			a3 = orgPos.x;
-			vector5.x = a3;
-			vector6 = (((Component)this).gameObject.transform.position = vector5);
+			Vector3 position = gameObject.transform.position;
+			position.x = orgPos.x;
+			gameObject.transform.position = position;
 		}
 		hidden = false;
 	}
@@ -136,38 +124,29 @@ public class GameMenuItem : MonoBehaviour
 	
 	public virtual IEnumerator Hide(bool effects)
 	{
-		bool flag;
-		flag = true;
-		if (hidden == flag)
+		if (hidden)
 		{
 			yield break;
 		}
-		float newX;
 		// Uses the same off-screen x as Reveal, so hide and reveal travel along the same path.
-		newX = -screenDimensions.x / 2f - 1000f;
+		float newX = -screenDimensions.x / 2f - 1000f;
 		if (revealDirection == "right")
 		{
 			newX = -newX;
 		}
-		if (effects == flag)
+		if (effects)
 		{
-			Vector3 vector = ((Component)this).gameObject.transform.position;
-			float a;
-			Vector3 vector2;
-			a = orgPos.x;
-			vector.x = a;
-			vector2 = (((Component)this).gameObject.transform.position = vector);
-			iTween.MoveTo(((Component)this).gameObject, iTween.Hash("x", newX, "time", HIDE_TIME, "easeType", "easeInQuad"));
+			Vector3 position = gameObject.transform.position;
+			position.x = orgPos.x;
+			gameObject.transform.position = position;
+			iTween.MoveTo(gameObject, iTween.Hash("x", newX, "time", HIDE_TIME, "easeType", "easeInQuad"));
 			yield return new WaitForSeconds(HIDE_TIME);
 		}
 		else
 		{
-			Vector3 vector3 = ((Component)this).gameObject.transform.position;
-			float a2;
-			Vector3 vector4;
-			a2 = newX;
-			vector3.x = a2;
-			vector4 = (((Component)this).gameObject.transform.position = vector3);
+			Vector3 position = gameObject.transform.position;
+			position.x = newX;
+			gameObject.transform.position = position;
 		}
 		hidden = true;
 	}

@@ -34,9 +34,9 @@ public class GameMenuScreen : MonoBehaviour
 	public virtual void Awake()
 	{
 		// Renderers and colliders are cached at Awake, so children added later are not affected.
-		rendererList = ((Component)this).gameObject.GetComponentsInChildren<Renderer>();
-		colliderList = ((Component)this).gameObject.GetComponentsInChildren<Collider2D>();
-		orgPos = ((Component)this).transform.position;
+		rendererList = gameObject.GetComponentsInChildren<Renderer>();
+		colliderList = gameObject.GetComponentsInChildren<Collider2D>();
+		orgPos = transform.position;
 		screenDimensions = GameManager.GetScreenSizeInWorldCoords();
 	}
 	
@@ -50,30 +50,25 @@ public class GameMenuScreen : MonoBehaviour
 	
 	public virtual IEnumerator Reveal(bool effects)
 	{
-		bool flag;
-		flag = true;
 		if (!hidden)
 		{
 			yield break;
 		}
 		int i;
 		Renderer renderer;
-		if (effects == flag)
+		if (effects)
 		{
 			i = 0;
 			while(i < rendererList.Length) {
 				renderer = rendererList[i];
 				Color color = renderer.material.color;
-				float a;
-				Color color2;
-				a = 0f;
-				color.a = a;
-				color2 = (renderer.material.color = color);
+				color.a = 0f;
+				renderer.material.color = color;
 				i++;
 			}
 			// All alphas are set to 0 first so iTween fades up from fully transparent. The
 			// colliders stay off until the fade completes.
-			iTween.ColorTo(((Component)this).gameObject, iTween.Hash("a", 1, "time", REVEAL_TIME, "easeType", "easeInQuad"));
+			iTween.ColorTo(gameObject, iTween.Hash("a", 1, "time", REVEAL_TIME, "easeType", "easeInQuad"));
 			yield return new WaitForSeconds(REVEAL_TIME);
 		}
 		else
@@ -81,12 +76,9 @@ public class GameMenuScreen : MonoBehaviour
 			i = 0;
 			while(i < rendererList.Length) {
 				renderer = rendererList[i];
-				Color color3 = renderer.material.color;
-				float a2;
-				Color color4;
-				a2 = 1f;
-				color3.a = a2;
-				color4 = (renderer.material.color = color3);
+				Color color = renderer.material.color;
+				color.a = 1f;
+				renderer.material.color = color;
 				i++;
 			}
 		}
@@ -94,11 +86,11 @@ public class GameMenuScreen : MonoBehaviour
 		for (i = 0; (i < colliderList.Length); i++)
 		{
 			Collider2D collider2D = colliderList[i];
-			((Behaviour)collider2D).enabled = true;
+			collider2D.enabled = true;
 		}
-		if ((UnityEngine.Object)canvas != (UnityEngine.Object)null)
+		if (canvas != null)
 		{
-			((Component)canvas).gameObject.SetActive(true);
+			canvas.gameObject.SetActive(true);
 		}
 		hidden = false;
 	}
@@ -110,9 +102,7 @@ public class GameMenuScreen : MonoBehaviour
 	
 	public virtual IEnumerator Hide(bool effects)
 	{
-		bool flag;
-		flag = true;
-		if (hidden == flag)
+		if (hidden)
 		{
 			yield break;
 		}
@@ -121,29 +111,26 @@ public class GameMenuScreen : MonoBehaviour
 		for (i = 0; (i < colliderList.Length); i++)
 		{
 			Collider2D collider2D = colliderList[i];
-			((Behaviour)collider2D).enabled = false;
+			collider2D.enabled = false;
 		}
-		if ((UnityEngine.Object)canvas != (UnityEngine.Object)null)
+		if (canvas != null)
 		{
-			((Component)canvas).gameObject.SetActive(false);
+			canvas.gameObject.SetActive(false);
 		}
 		Renderer renderer;
-		if (effects == flag)
+		if (effects)
 		{
 			i = 0;
 			while(i < rendererList.Length) {
 				renderer = rendererList[i];
 				Color color = renderer.material.color;
-				float a;
-				Color color2;
-				a = 1f;
-				color.a = a;
-				color2 = (renderer.material.color = color);
+				color.a = 1f;
+				renderer.material.color = color;
 				i++;
 			}
 			// The fade targets this GameObject. It relies on iTween's ColorTo also reaching the
 			// child renderers.
-			iTween.ColorTo(((Component)this).gameObject, iTween.Hash("a", 0, "time", HIDE_TIME, "easeType", "easeInQuad"));
+			iTween.ColorTo(gameObject, iTween.Hash("a", 0, "time", HIDE_TIME, "easeType", "easeInQuad"));
 			yield return new WaitForSeconds(HIDE_TIME);
 		}
 		else
@@ -151,12 +138,9 @@ public class GameMenuScreen : MonoBehaviour
 			i = 0;
 			while(i < rendererList.Length) {
 				renderer = rendererList[i];
-				Color color3 = renderer.material.color;
-				float a2;
-				Color color4;
-				a2 = 0f;
-				color3.a = a2;
-				color4 = (renderer.material.color = color3);
+				Color color = renderer.material.color;
+				color.a = 0f;
+				renderer.material.color = color;
 				i++;
 			}
 		}

@@ -35,7 +35,7 @@ public class GameMenuScreenHome : MonoBehaviour
 	
 	public virtual void Awake()
 	{
-		orgPos = ((Component)this).transform.position;
+		orgPos = transform.position;
 		screenDimensions = GameManager.GetScreenSizeInWorldCoords();
 	}
 	
@@ -49,8 +49,6 @@ public class GameMenuScreenHome : MonoBehaviour
 	
 	public virtual IEnumerator Reveal(bool effects)
 	{
-		bool flag;
-		flag = true;
 		if (!hidden)
 		{
 			yield break;
@@ -65,26 +63,26 @@ public class GameMenuScreenHome : MonoBehaviour
 				continue;
 			}
 			gameMenuItem = gameMenuItemList[i].GetComponent<GameMenuItem>();
-			if (((UnityEngine.Object)gameMenuItem).name == "Start" || ((UnityEngine.Object)gameMenuItem).name == "Continue")
+			if (gameMenuItem.name == "Start" || gameMenuItem.name == "Continue")
 			{
 				// "Start" shows only when there is no saved scene, and "Continue" shows only when
 				// there is one.
-				if (((((UnityEngine.Object)gameMenuItem).name == "Start") && !(State.currentScene == string.Empty)) || ((((UnityEngine.Object)gameMenuItem).name == "Continue") && (State.currentScene == string.Empty)))
+				if (((gameMenuItem.name == "Start") && !(State.currentScene == string.Empty)) || ((gameMenuItem.name == "Continue") && (State.currentScene == string.Empty)))
 				{
-					((Component)gameMenuItem).gameObject.SetActive(false);
+					gameMenuItem.gameObject.SetActive(false);
 					continue;
 				}
-				((Component)gameMenuItem).gameObject.SetActive(true);
+				gameMenuItem.gameObject.SetActive(true);
 			}
 			StartCoroutine_Auto(gameMenuItem.Reveal(effects));
 			// No delay follows the last item. The check uses the list index, so an inactive last
 			// item can still leave a gap before it.
-			if (effects == flag && i < gameMenuItemList.Length - 1)
+			if (effects && i < gameMenuItemList.Length - 1)
 			{
 				yield return new WaitForSeconds(REVEAL_TIME_BETWEEN_MENU_ITEMS);
 			}
 		}
-		if (effects == flag)
+		if (effects)
 		{
 			// This extra step delay is shorter than an item's REVEAL_TIME, so hidden becomes false
 			// while the last item is still sliding.
@@ -100,9 +98,7 @@ public class GameMenuScreenHome : MonoBehaviour
 	
 	public virtual IEnumerator Hide(bool effects)
 	{
-		bool flag;
-		flag = true;
-		if (hidden == flag)
+		if (hidden)
 		{
 			yield break;
 		}
@@ -115,12 +111,12 @@ public class GameMenuScreenHome : MonoBehaviour
 			}
 			gameMenuItem = gameMenuItemList[i].GetComponent<GameMenuItem>();
 			StartCoroutine_Auto(gameMenuItem.Hide(effects));
-			if (effects == flag && i < gameMenuItemList.Length - 1)
+			if (effects && i < gameMenuItemList.Length - 1)
 			{
 				yield return new WaitForSeconds(HIDE_TIME_BETWEEN_MENU_ITEMS);
 			}
 		}
-		if (effects == flag)
+		if (effects)
 		{
 			// Waits for the last item's full slide so the caller sees the whole row gone.
 			yield return new WaitForSeconds(GameMenuItem.HIDE_TIME);
