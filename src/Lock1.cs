@@ -14,9 +14,8 @@ public class Lock1 : MonoBehaviour
 	public virtual void  Start ()
 	{
 		// A lock already opened in saved state is set open at start without sound or shake.
-		bool unlockByPlayer = true;
 		gameManagerScript = (GameManager)GameObject.Find("GameManager").GetComponent(typeof(GameManager));
-		if(State.shedPadLock1Unlocked == unlockByPlayer)
+		if(State.shedPadLock1Unlocked)
 			StartCoroutine(Unlock(false));
 	}
 	
@@ -38,10 +37,9 @@ public class Lock1 : MonoBehaviour
 	
 	IEnumerator Unlock(bool byPlayer)
 	{
-		bool unlockByPlayer = true;
 		// The flag is set before the delay, so Update stops starting further unlock coroutines.
 		State.shedPadLock1Unlocked = true;
-		if(byPlayer == unlockByPlayer)
+		if(byPlayer)
 		{
 			yield return new WaitForSeconds(0.5f);
 			if(unlockSound != null)

@@ -13,9 +13,8 @@ public class Lock2 : MonoBehaviour
 	// Use this for initialization
 	public virtual void  Start ()
 	{
-		bool unlockByPlayer = true;
 		gameManagerScript = (GameManager)GameObject.Find("GameManager").GetComponent(typeof(GameManager));
-		if(State.shedPadLock2Unlocked == unlockByPlayer)
+		if(State.shedPadLock2Unlocked)
 			StartCoroutine(Unlock(false));
 	}
 	
@@ -37,10 +36,9 @@ public class Lock2 : MonoBehaviour
 	
 	IEnumerator Unlock(bool byPlayer)
 	{
-		bool unlockByPlayer = true;
 		// The flag is set before the delay so Update does not start the unlock again.
 		State.shedPadLock2Unlocked = true;
-		if(byPlayer == unlockByPlayer)
+		if(byPlayer)
 		{
 			yield return new WaitForSeconds(0.5f);
 			if(unlockSound != null)

@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -43,15 +42,11 @@ public class Numbers : MonoBehaviour
         Vector3 position = gameObject.transform.position;
         // Restores the saved digit by shifting the wheel up moveDelta per step, e.g. digit 3 with
         // moveDelta 100 sits 300 units above its start.
-        float y = (position.y = gameObject.transform.position.y + (float)(currentNumber * moveDelta));
-        Vector3 position2;
-        gameObject.transform.position = position2 = position;
-        Lock1 lock2;
-        lock1Script = lock2 = (Lock1)GameObject.Find("Lock1").GetComponent(typeof(Lock1));
-        Lock2 lock4;
-        lock2Script = lock4 = (Lock2)GameObject.Find("Lock2").GetComponent(typeof(Lock2));
-        GameManager gameManager;
-        gameManagerScript = gameManager = (GameManager)GameObject.Find("GameManager").GetComponent(typeof(GameManager));
+        position.y = gameObject.transform.position.y + currentNumber * moveDelta;
+        gameObject.transform.position = position;
+        lock1Script = (Lock1)GameObject.Find("Lock1").GetComponent(typeof(Lock1));
+        lock2Script = (Lock2)GameObject.Find("Lock2").GetComponent(typeof(Lock2));
+        gameManagerScript = (GameManager)GameObject.Find("GameManager").GetComponent(typeof(GameManager));
     }
 
     public virtual void Update()
@@ -60,21 +55,19 @@ public class Numbers : MonoBehaviour
 
     public virtual System.Collections.IEnumerator OnMouseDown()
     {
-        bool flag = true;
         // Clicks are ignored while a previous change is still animating.
-        if (changing != flag)
+        if (!changing)
         {
             changing = true;
             // Once lock 2 is open the wheels stop turning; the message shows only while lock 1 is
             // still closed, and the 5 second wait blocks repeat clicks.
-            if (lock2Script.IsUnlocked() == flag)
+            if (lock2Script.IsUnlocked())
             {
                 if (!lock1Script.IsUnlocked())
                 {
-                    if (!RuntimeServices.EqualityOperator(unlockedMessage, null))
+                    if (unlockedMessage != null)
                     {
-                        Message value = unlockedMessage;
-                        MessageManager.Show(value);
+                        MessageManager.Show(unlockedMessage);
                     }
                     yield return new WaitForSeconds(5f);
                 }
@@ -91,9 +84,7 @@ public class Numbers : MonoBehaviour
                 iTween.MoveBy(gameObject, iTween.Hash("y", moveDelta, "easeType", "easeInOutQuad", "time", 0.2f, "looptype", "none"));
                 if (changeSound != null)
                 {
-                    AudioClip audioClip = changeSound;
-                    bool loop = false;
-                    AudioManager.Play(audioClip, loop);
+                    AudioManager.Play(changeSound, false);
                 }
                 // Waits for the 0.2 second tween to finish before snapping back.
                 yield return new WaitForSeconds(0.2f);

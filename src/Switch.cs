@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -30,33 +29,29 @@ public class Switch : MonoBehaviour
     {
         iTween.Init(gameObject);
         turnPos = State.shedPadLock1TurnPosList[index];
-        float num;
+        float rot;
         // Positions 0 to 2 map to fixed angles; any other stored value, including 3, shows as -155
         // degrees.
         switch (turnPos)
         {
             default:
-                num = -155f;
+                rot = -155f;
                 break;
             case 0:
-                num = 0f;
+                rot = 0f;
                 break;
             case 1:
-                num = -27f;
+                rot = -27f;
                 break;
             case 2:
-                num = -90f;
+                rot = -90f;
                 break;
         }
-        float rot = num;
         // Time 0 applies the saved angle immediately on load.
         iTween.RotateTo(gameObject, iTween.Hash("z", rot, "time", 0, "looptype", "none"));
-        Lock1 lock2;
-        lock1Script = lock2 = (Lock1)GameObject.Find("Lock1").GetComponent(typeof(Lock1));
-        Lock2 lock4;
-        lock2Script = lock4 = (Lock2)GameObject.Find("Lock2").GetComponent(typeof(Lock2));
-        GameManager gameManager;
-        gameManagerScript = gameManager = (GameManager)GameObject.Find("GameManager").GetComponent(typeof(GameManager));
+        lock1Script = (Lock1)GameObject.Find("Lock1").GetComponent(typeof(Lock1));
+        lock2Script = (Lock2)GameObject.Find("Lock2").GetComponent(typeof(Lock2));
+        gameManagerScript = (GameManager)GameObject.Find("GameManager").GetComponent(typeof(GameManager));
     }
 
     public virtual void Update()
@@ -65,13 +60,12 @@ public class Switch : MonoBehaviour
 
     public virtual System.Collections.IEnumerator OnMouseDown()
     {
-        bool flag = true;
-        if (turning != flag)
+        if (!turning)
         {
             turning = true;
             // Switches turn only while lock 1 is still closed; afterwards a click shows the
             // message only if lock 2 is not yet open.
-            if (lock1Script.IsUnlocked() != flag)
+            if (!lock1Script.IsUnlocked())
             {
                 turnPos++;
                 float rot;
@@ -100,19 +94,14 @@ public class Switch : MonoBehaviour
                 if (turnPos == 4)
                 {
                     yield return new WaitForSeconds(0.2f);
-                    int num2;
-                    int z = num2 = 0;
                     Quaternion rotation = gameObject.transform.rotation;
-                    float z2 = rotation.z = num2;
-                    Quaternion rotation2;
-                    gameObject.transform.rotation = rotation2 = rotation;
+                    rotation.z = 0;
+                    gameObject.transform.rotation = rotation;
                     turnPos = 0;
                 }
                 if (turnSound != null)
                 {
-                    AudioClip audioClip = turnSound;
-                    bool loop = false;
-                    AudioManager.Play(audioClip, loop);
+                    AudioManager.Play(turnSound, false);
                 }
                 // Saves the position after any wrap, so State never holds 4.
                 State.shedPadLock1TurnPosList[index] = turnPos;
@@ -123,10 +112,9 @@ public class Switch : MonoBehaviour
             {
                 if (!lock2Script.IsUnlocked())
                 {
-                    if (!RuntimeServices.EqualityOperator(unlockedMessage, null))
+                    if (unlockedMessage != null)
                     {
-                        Message value = unlockedMessage;
-                        MessageManager.Show(value);
+                        MessageManager.Show(unlockedMessage);
                     }
                     yield return new WaitForSeconds(5);
                 }
