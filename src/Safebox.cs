@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -53,31 +52,29 @@ public class Safebox : MonoBehaviour
 
     public virtual void Update()
     {
-        bool flag = true;
-        if (IsLocked() == flag)
+        if (IsLocked())
         {
-            int num = 0;
-            int num2 = 0;
-            SafeboxButton safeboxButton;
-            while (num2 < buttonList.Length)
+            int numPressed = 0;
+            int i = 0;
+            while (i < buttonList.Length)
             {
-                safeboxButton = (SafeboxButton)buttonList[num2].GetComponent(typeof(SafeboxButton));
-                if (safeboxButton.IsPressedDown() == flag)
+                SafeboxButton safeboxButton = (SafeboxButton)buttonList[i].GetComponent(typeof(SafeboxButton));
+                if (safeboxButton.IsPressedDown())
                 {
-                    num++;
+                    numPressed++;
                 }
-                num2++;
+                i++;
             }
             // Unlocks once at most numButtonsLeftToUnlock buttons remain unpressed, e.g. 9 buttons
             // need 4 pressed.
-            if (buttonList.Length - num <= numButtonsLeftToUnlock)
+            if (buttonList.Length - numPressed <= numButtonsLeftToUnlock)
             {
                 Unlock();
             }
             // Moves the number display 200 units per press still needed; with 9 buttons and 2
             // pressed it sits 400 units up.
-            int num3 = buttonList.Length - numButtonsLeftToUnlock - num;
-            numbers.transform.position = numbersPos + new Vector3(0f, num3 * 200, 0f);
+            int pressesNeeded = buttonList.Length - numButtonsLeftToUnlock - numPressed;
+            numbers.transform.position = numbersPos + new Vector3(0f, pressesNeeded * 200, 0f);
         }
     }
 
@@ -119,23 +116,20 @@ public class Safebox : MonoBehaviour
     /// </summary>
     public virtual System.Collections.IEnumerator Unlock(bool effects)
     {
-        bool unlock = true;
         doorScript.Unlock();
         for (int j = 0; j < buttonList.Length; j++)
         {
             SafeboxButton buttonScript = (SafeboxButton)buttonList[j].GetComponent(typeof(SafeboxButton));
             buttonScript.Unlock(effects);
         }
-        if (effects == unlock)
+        if (effects)
         {
             if (unlockSound != null)
             {
-                AudioClip audioClip = unlockSound;
-                AudioManager.Play(audioClip);
+                AudioManager.Play(unlockSound);
             }
             yield return new WaitForSeconds(1);
-            Message message = unlockMessage;
-            MessageManager.Show(message);
+            MessageManager.Show(unlockMessage);
             yield return new WaitForSeconds(1.5f);
         }
         StartCoroutine_Auto(doorScript.Open(true, effects));
@@ -158,13 +152,7 @@ public class Safebox : MonoBehaviour
 
     public virtual void SelectButton(object button)
     {
-        Safebox safebox = this;
-        object obj = button;
-        if (!(button is GameObject))
-        {
-            obj = RuntimeServices.Coerce(obj, typeof(GameObject));
-        }
-        safebox.selectedButton = (GameObject)obj;
+        selectedButton = (GameObject)button;
         // Stores the selected button's grid position so the selection survives a scene reload.
         State.cottageSafeboxSelectedButtonPos = ((SafeboxButton)selectedButton.GetComponent(typeof(SafeboxButton))).pos;
     }

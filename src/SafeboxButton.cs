@@ -79,7 +79,7 @@ public class SafeboxButton : MonoBehaviour
 		var color = selectedButton.GetComponent<Renderer>().material.color;
 		// Alpha is forced to 0 so the fade to 0.6 always starts from invisible.
 		selectedButton.GetComponent<Renderer>().material.color = new Color( color.r, color.g, color.b, 0 );
-		iTween.ColorTo( selectedButton, iTween.Hash( new object[] { "a", 0.6f, "time", 0.1f, "easetype", "easeInQuad" } ) as Hashtable);
+		iTween.ColorTo( selectedButton, iTween.Hash( "a", 0.6f, "time", 0.1f, "easetype", "easeInQuad" ) );
 		yield return new WaitForSeconds( 0.1f );
 		selecting = false;
 	}
@@ -119,7 +119,7 @@ public class SafeboxButton : MonoBehaviour
 			{
 				// This local shadows the selectedButton field; it is the previously selected
 				// button, not this one's sprite.
-				var selectedButton = safeboxScript.GetSelectedButton() as GameObject;
+				var selectedButton = safeboxScript.GetSelectedButton();
 				selectedButton.GetComponent<SafeboxButton>().Unselect();
 				safeboxScript.UnselectButton();
 			}
@@ -145,8 +145,8 @@ public class SafeboxButton : MonoBehaviour
 			SafeboxButton downButton = null;
 			// Example: selected at (1,3) and this at (3,3) gives dx 2, dy 0, so the jumped cell is
 			// (2,3).
-			int dx = ( int )Mathf.Abs( ( float )( ( selectedButton.pos.x - pos.x ) ) );
-			int dy = ( int )Mathf.Abs( ( float )( ( selectedButton.pos.y - pos.y ) ) );
+			int dx = ( int )Mathf.Abs( selectedButton.pos.x - pos.x );
+			int dy = ( int )Mathf.Abs( selectedButton.pos.y - pos.y );
 			Vector2 neighborPos = new Vector2(  );
 			if( ( dx == 2 ) && ( dy == 0 ) )
 			{
