@@ -8,9 +8,7 @@ public class AnchorHighlight : MonoBehaviour
     public virtual void Start ()
     {
     	// Once the anchor is in the inventory its highlight stays hidden.
-    	bool anchor = InventoryManager.Has("Anchor");
-    		
-    	if (anchor == true)
+    	if (InventoryManager.Has("Anchor"))
     		gameObject.SetActive(false);
     }
 	

@@ -21,15 +21,13 @@ public class InventoryGasCanTube : MonoBehaviour {
 	public void OnMouseUp() {
 		GameObject collidedObject = GetComponent<InventoryItem>().GetCollidedObject();
 		
-		bool isFull = true;
-		
 		if(collidedObject == null) return;
 		
 		if(Application.loadedLevelName == "FishingHarbourVolvo") {
 			
 			if(collidedObject.name == "GasCork" || (collidedObject.transform.parent != null && collidedObject.transform.parent.gameObject.name == "GasCork")) {
 				// Filling is one-way: once filled, further drops on the cork only say it is full.
-				if(State.gasCanFilled == isFull) {
+				if(State.gasCanFilled) {
 					MessageManager.Show(alreadyFullMessage);
 				}
 				else {
@@ -45,7 +43,7 @@ public class InventoryGasCanTube : MonoBehaviour {
 			
 			// The door only takes the combined item once it has been filled; the item is used up
 			// then.
-			if(State.gasCanFilled == isFull) {
+			if(State.gasCanFilled) {
 				InventoryManager.Remove("GasCanTube");
 				collidedObject.GetComponent<CaveDoor>().AddGasoline();
 				

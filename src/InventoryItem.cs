@@ -137,33 +137,31 @@ public class InventoryItem : MonoBehaviour {
 	/// </summary>
 	public void OnTriggerStay2D(Collider2D other) {
 		
-		bool cond = true;
-		
-		if(dragging == cond) {
-			bool cond2 = false;
+		if(dragging) {
+			bool acceptOther = false;
 			
 			// Empty, collision with anything
 			if(collidedObject == null) {
-				cond2 = true;
+				acceptOther = true;
 			}
 			else if(collidedObject.GetComponent<InventoryItem>() != null) {
-				if(other.gameObject.GetComponent<InventoryItem>() != null) cond2 = true;
+				if(other.gameObject.GetComponent<InventoryItem>() != null) acceptOther = true;
 			}
 			else if(collidedObject.transform.parent != null && collidedObject.transform.parent.gameObject.name == "InventoryWindow") {
-				if(other.gameObject.GetComponent<InventoryItem>() != null) cond2 = true;
+				if(other.gameObject.GetComponent<InventoryItem>() != null) acceptOther = true;
 			}
 			else if(collidedObject.GetComponent<GameItem>() != null) {
-				if(other.gameObject.GetComponent<GameItem>() != null || other.GetComponent<InventoryItem>() != null || (other.transform.parent != null && other.transform.parent.gameObject.name == "InventoryWindow")) cond2 = true;
+				if(other.gameObject.GetComponent<GameItem>() != null || other.GetComponent<InventoryItem>() != null || (other.transform.parent != null && other.transform.parent.gameObject.name == "InventoryWindow")) acceptOther = true;
 			}
 			else {
-				cond2 = true;
+				acceptOther = true;
 			}
 			
 			// Even when allowed, the target is taken only if the icon's centre lies inside the
 			// collider, not just any overlap.
-			if(cond2 == cond) cond2 = other.OverlapPoint(new Vector2(gameObject.transform.position.x, gameObject.transform.position.y));
+			if(acceptOther) acceptOther = other.OverlapPoint(new Vector2(gameObject.transform.position.x, gameObject.transform.position.y));
 			
-			if(cond2 == cond) {
+			if(acceptOther) {
 				collidedObject = other.gameObject;
 				lastCollission = Time.time;
 				print(gameObject.name + " collided with " + other.gameObject.name);
@@ -181,9 +179,7 @@ public class InventoryItem : MonoBehaviour {
 	
 	
 	public void OnTriggerExit2D(Collider2D other) {
-		bool cond = true;
-		
-		if(dragging == cond) {
+		if(dragging) {
 			print(gameObject.name + " collided with nothing");
 			// Leaving any collider clears the target, even when another overlap is still active,
 			// until a later stay event sets it again.

@@ -8,11 +8,10 @@ public class InventoryLampOn : MonoBehaviour {
     }
 
     public virtual void OnMouseUp() {
-        bool okayToEnter = true;
         GameObject collidedObject = ( (InventoryItem)(GetComponent(typeof(InventoryItem))) ).GetCollidedObject();
         // Passing through needs the door burned, this scene and the door target; otherwise the
         // default message shows.
-        if (State.caveDoorDestroyed == okayToEnter && collidedObject != null && Application.loadedLevelName == "CaveDoor" && collidedObject.name == "Door") {
+        if (State.caveDoorDestroyed && collidedObject != null && Application.loadedLevelName == "CaveDoor" && collidedObject.name == "Door") {
             GameManager.GotoScene("CaveStairs");
         } else {
             ( (InventoryItem)(GetComponent(typeof(InventoryItem))) ).ShowDefaultMessage();

@@ -174,22 +174,22 @@ public class InventoryManager : MonoBehaviour {
 		}
 		
 		// A copy is animated so the real item stays in the window.
-		GameObject inventoryItem2 = (GameObject)Instantiate(inventoryItem);
+		GameObject itemCopy = (GameObject)Instantiate(inventoryItem);
 		#pragma warning disable 0618
-		inventoryItem2.GetComponent<Collider2D>().enabled = false;
+		itemCopy.GetComponent<Collider2D>().enabled = false;
 		#pragma warning restore 0618
 		
 		// Vector3.zero means no pickup position was given, and the copy simply appears at the
 		// origin.
 		if(pickupPosition != Vector3.zero){
-			inventoryItem2.transform.position = pickupPosition;
+			itemCopy.transform.position = pickupPosition;
 			
-			iTween.MoveTo(inventoryItem2, iTween.Hash("position", Vector3.zero, "time", 0.1f, "easetype", "easeInQuad"));
+			iTween.MoveTo(itemCopy, iTween.Hash("position", Vector3.zero, "time", 0.1f, "easetype", "easeInQuad"));
 		} else {
-			inventoryItem2.transform.position = Vector3.zero;
+			itemCopy.transform.position = Vector3.zero;
 		}
 		
-		iTween.ScaleTo(inventoryItem2, iTween.Hash("scale", new Vector3(1.5f, 1.5f, 1.5f), "time", .1f, "easetype", "easeInQuad"));
+		iTween.ScaleTo(itemCopy, iTween.Hash("scale", new Vector3(1.5f, 1.5f, 1.5f), "time", .1f, "easetype", "easeInQuad"));
 		
 		// Timeline: 0.2 s grow, 0.8 s showing the name, 0.2 s flying to the button, 1.2 s in all.
 		yield return new WaitForSeconds(0.2f);
@@ -198,12 +198,12 @@ public class InventoryManager : MonoBehaviour {
 		
 		yield return new WaitForSeconds(0.8f);
 		
-		iTween.MoveTo(inventoryItem2, iTween.Hash("position", inventoryButton.transform.position, "time", 0.1f, "easetype", "easeInQuad"));
-		iTween.ScaleTo(inventoryItem2, iTween.Hash("scale", new Vector3(0.3f, 0.3f, 0.3f), "time", .1f, "easetype", "easeInQuad"));
+		iTween.MoveTo(itemCopy, iTween.Hash("position", inventoryButton.transform.position, "time", 0.1f, "easetype", "easeInQuad"));
+		iTween.ScaleTo(itemCopy, iTween.Hash("scale", new Vector3(0.3f, 0.3f, 0.3f), "time", .1f, "easetype", "easeInQuad"));
 		
 		yield return new WaitForSeconds(0.2f);
 		
-		Destroy(inventoryItem2);
+		Destroy(itemCopy);
 		pickUpName = string.Empty;
 		StartCoroutine(inventoryButton.GetComponent<InventoryButton>().Grow());
 	

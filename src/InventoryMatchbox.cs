@@ -16,7 +16,6 @@ public class InventoryMatchbox : MonoBehaviour {
     /// A coroutine, so it can wait for the burn sound before the door animation starts.
     /// </summary>
     public virtual IEnumerator OnMouseUp() {
-        bool okayToBurn = true;
         GameObject collidedObject = ( (InventoryItem)(GetComponent(typeof(InventoryItem))) ).GetCollidedObject();
         // Releasing over nothing shows no message at all.
         if (collidedObject == null) {
@@ -25,7 +24,7 @@ public class InventoryMatchbox : MonoBehaviour {
         if (Application.loadedLevelName == "CaveDoor" && collidedObject.name == "Door") {
             // Only a gasoline-soaked door burns; a dry one shows the no-burn message and keeps the
             // matchbox.
-            if (State.caveDoorWithGasoline == okayToBurn) {
+            if (State.caveDoorWithGasoline) {
                 // Exiting is blocked until the burn sequence finishes, and re-enabled at the end.
                 GameManager.NotOKToExit();
                 // Set before any wait so the lit lamp can pass even mid-sequence.

@@ -87,16 +87,12 @@ public class InventoryWindow : MonoBehaviour
             AudioManager.Play(openSound);
         }
         Vector2 dimensions = GameManager.GetScreenSizeInWorldCoords();
-        float d;
         // Puts the window's top edge 300 units below -dimensions.y/2. With a screen 10 high and a
         // window 4 high, the centre goes to -5 - 2 - 300 = -307.
-        float pos = d = -dimensions.y/2 - GetHeight()/2 - 300;
-        Vector3 v;
-        var vec1 = v = gameObject.transform.position;
-        float g;
-        vec1.y = g = pos;
-        Vector3 v2;
-        gameObject.transform.position = v2 = vec1;
+        float pos = -dimensions.y/2 - GetHeight()/2 - 300;
+        var position = gameObject.transform.position;
+        position.y = pos;
+        gameObject.transform.position = position;
         iTween.MoveTo(gameObject, iTween.Hash(new object[]{
             "y",
             50,
@@ -166,14 +162,9 @@ public class InventoryWindow : MonoBehaviour
         }
         else
         {
-            float d;
-            var newPos = d = pos;
-            Vector3 v;
-            var vec1 = v = gameObject.transform.position;
-            float g;
-            vec1.y = g = newPos;
-            Vector3 v2;
-            gameObject.transform.position = v2 = vec1;
+            var position = gameObject.transform.position;
+            position.y = pos;
+            gameObject.transform.position = position;
         }
         // The HUD comes back on both the tweened and the instant path.
         GameManager.ShowHUD();
@@ -190,9 +181,8 @@ public class InventoryWindow : MonoBehaviour
         // Parenting makes the item move with the sliding window.
         inventoryItem.transform.parent = gameObject.transform;
         inventoryItem.layer = gameObject.layer;
-        var item = inventoryItem;
         // Insertion order is layout order. Adding the same object twice lists it twice.
-        inventoryItemList.push(item);
+        inventoryItemList.push(inventoryItem);
         ArrangeItems();
     }
 
@@ -225,22 +215,12 @@ public class InventoryWindow : MonoBehaviour
                 y -= (currH + 10);
                 currH = 0;
             }
-            float d;
-            float vec1 = d = x;
-            Vector3 v;
-            var vec2 = v = inventoryItem.transform.localPosition;
-            float g;
-            vec2.x = g = vec1;
-            Vector3 v2;
-            inventoryItem.transform.localPosition = v2 = vec2;
-            float u;
-            float vec3 = u = y;
-            Vector3 v3;
-            var vec4 = v3 = inventoryItem.transform.localPosition;
-            float o;
-            vec4.y = o = vec3;
-            Vector3 v4;
-            inventoryItem.transform.localPosition = v4 = vec4;
+            var localPosition = inventoryItem.transform.localPosition;
+            localPosition.x = x;
+            inventoryItem.transform.localPosition = localPosition;
+            localPosition = inventoryItem.transform.localPosition;
+            localPosition.y = y;
+            inventoryItem.transform.localPosition = localPosition;
             // The row height is cut to an int, so 45.7 counts as 45 in the next row's drop.
             if (inventoryItem.GetComponent<Renderer>().bounds.size.y > currH)
             {

@@ -87,8 +87,8 @@ public class Map : MonoBehaviour
                 // 0.02 advances 0.01 per frame, about 2 s in all.
                 goingPos += (300*Time.deltaTime/goingPathLength);
                 // The clamp makes the exact test against 1 succeed.
-                int i = goingPos <= 1 ? 0 : 1;
-                if (i == 1)
+                int overshot = goingPos <= 1 ? 0 : 1;
+                if (overshot == 1)
                 {
                     goingPos = 1;
                 }
@@ -196,14 +196,10 @@ public class Map : MonoBehaviour
         }
         cottage.SetActive(State.cottageSpotted);
         Vector2 dimensions = GameManager.GetScreenSizeInWorldCoords();
-        float d;
-        float pos = d = -dimensions.y/2 - GetHeight()/2 - 300;
-        Vector3 v;
-        var vec1 = v = gameObject.transform.position;
-        float g;
-        vec1.y = g = pos;
-        Vector3 v2;
-        gameObject.transform.position = v2 = vec1;
+        float pos = -dimensions.y/2 - GetHeight()/2 - 300;
+        var mapPosition = gameObject.transform.position;
+        mapPosition.y = pos;
+        gameObject.transform.position = mapPosition;
         iTween.MoveTo(gameObject, iTween.Hash(new object[]{
             "y",
             50,
@@ -279,14 +275,9 @@ public class Map : MonoBehaviour
         }
         else
         {
-            float d;
-            var newPos = d = pos;
-            Vector3 v;
-            var vec1 = v = gameObject.transform.position;
-            float g;
-            vec1.y = g = newPos;
-            Vector3 v2;
-            gameObject.transform.position = v2 = vec1;
+            var mapPosition = gameObject.transform.position;
+            mapPosition.y = pos;
+            gameObject.transform.position = mapPosition;
         }
         GameManager.ShowHUD();
         if (closing == true)

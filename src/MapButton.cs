@@ -41,8 +41,8 @@ public class MapButton : MonoBehaviour
     /// </summary>
     public virtual void Show(bool show)
     {
-        ((Renderer)GetComponent<Renderer>()).enabled = show;
-        ((Collider2D)GetComponent<Collider2D>()).enabled = show;
+        GetComponent<Renderer>().enabled = show;
+        GetComponent<Collider2D>().enabled = show;
     }
 
     public virtual void Show()

@@ -34,14 +34,14 @@ public class MapButtonTooltip : MonoBehaviour
     /// </summary>
     public virtual void Show()
     {
-        ((Renderer)GetComponent<Renderer>()).enabled = true;
-        ((BoxCollider2D)GetComponent<BoxCollider2D>()).enabled = true;
+        GetComponent<Renderer>().enabled = true;
+        GetComponent<BoxCollider2D>().enabled = true;
     }
 
     public virtual void Hide()
     {
-        ((Renderer)GetComponent<Renderer>()).enabled = false;
-        ((BoxCollider2D)GetComponent<BoxCollider2D>()).enabled = false;
+        GetComponent<Renderer>().enabled = false;
+        GetComponent<BoxCollider2D>().enabled = false;
     }
 
     public void Main()
