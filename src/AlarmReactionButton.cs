@@ -11,9 +11,8 @@ public class AlarmReactionButton : MonoBehaviour {
 	public AudioClip pressSound;
 
 	public void Start () {
-        float alpha = 0.2f;
         Color color = GetComponent<Renderer>().material.color;
-        color.a = alpha;
+        color.a = 0.2f;
         GetComponent<Renderer>().material.color = color;
 	}
 
@@ -26,16 +25,14 @@ public class AlarmReactionButton : MonoBehaviour {
 	private IEnumerator Press() {
 		GameManager.NotOKToExit();
 		if (pressSound != null) AudioManager.Play(pressSound);
-        float alpha = 1;
         Color color = GetComponent<Renderer>().material.color;
-        color.a = alpha;
+        color.a = 1;
         GetComponent<Renderer>().material.color = color;
 
         yield return new WaitForSeconds(0.1f);
 
-        alpha = 0.2f;
         color = GetComponent<Renderer>().material.color;
-        color.a = alpha;
+        color.a = 0.2f;
         GetComponent<Renderer>().material.color = color;
 
         ((AlarmReactionLock)reaction.GetComponent(typeof(AlarmReactionLock))).ButtonPress(gameObject);

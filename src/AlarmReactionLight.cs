@@ -10,9 +10,8 @@ public class AlarmReactionLight : MonoBehaviour {
     public AudioClip blinkSound;
 
 	public void Start () {
-        float alpha = 0;
         Color color = GetComponent<Renderer>().material.color;
-        color.a = alpha;
+        color.a = 0;
         GetComponent<Renderer>().material.color = color;
 	}
 
@@ -25,16 +24,14 @@ public class AlarmReactionLight : MonoBehaviour {
 		GameManager.NotOKToExit();
 		if (blinkSound != null) AudioManager.Play(blinkSound);
 
-        float alpha = 1;
         Color color = GetComponent<Renderer>().material.color;
-        color.a = alpha;
+        color.a = 1;
         GetComponent<Renderer>().material.color = color;
 
         yield return new WaitForSeconds(0.3f);
 
-        alpha = 0;
         color = GetComponent<Renderer>().material.color;
-        color.a = alpha;
+        color.a = 0;
         GetComponent<Renderer>().material.color = color;
 
 		GameManager.OKToExit();

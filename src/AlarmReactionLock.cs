@@ -28,10 +28,9 @@ public class AlarmReactionLock : MonoBehaviour {
     private UnityScript.Lang.Array prevLightList;
 
 	public void Start () {
-        bool da = true;
 		// An already unlocked door shows a full bar.
 		unlocked = !Door.IsLocked("LobbyDoor", true);
-        if (unlocked == da) ((AlarmReactionProgressbar)progressbar.GetComponent(typeof(AlarmReactionProgressbar))).SetProgress(1);
+        if (unlocked) ((AlarmReactionProgressbar)progressbar.GetComponent(typeof(AlarmReactionProgressbar))).SetProgress(1);
         else ((AlarmReactionProgressbar)progressbar.GetComponent(typeof(AlarmReactionProgressbar))).SetProgress(0);
 	}
 
@@ -56,8 +55,7 @@ public class AlarmReactionLock : MonoBehaviour {
     }
 
 	public void ButtonPress(GameObject button) {
-        bool da = true;
-        if (unlocked == da) return;
+        if (unlocked) return;
         if (!running) {
             // prevLight is null before the first blink, so an early press only plays the wrong
             // sound.
@@ -88,7 +86,7 @@ public class AlarmReactionLock : MonoBehaviour {
                     prevLightList.Shift();
                     // The start alone gives 0.1, and the rest fills linearly. For example, 11 of
                     // 33 gives 0.1 + 0.9/3 = 0.4.
-                    float progress = 0.1f + UnityScript.Lang.UnityBuiltins.parseFloat(numPresses)/UnityScript.Lang.UnityBuiltins.parseFloat(gameLength)*0.9f;
+                    float progress = 0.1f + (float)numPresses/gameLength*0.9f;
                     ((AlarmReactionProgressbar)progressbar.GetComponent(typeof(AlarmReactionProgressbar))).SetProgress(progress);
                     if (numPresses >= gameLength) {
                         print("Reaction stopped.");

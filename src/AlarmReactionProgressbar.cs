@@ -64,8 +64,7 @@ public class AlarmReactionProgressbar : MonoBehaviour {
     /// Each sweep takes 40 steps of at least 0.01 s. The guard stops overlapping runs.
     /// </summary>
     public IEnumerator ShowUnlockEffect() {
-        bool da = true;
-        if (showingUnlockEffect == da) yield break;
+        if (showingUnlockEffect) yield break;
 
         showingUnlockEffect = true;
         lightMiddle.GetComponent<Renderer>().enabled = false;

@@ -33,7 +33,7 @@ public class BoxBottomHole : MonoBehaviour
 		piece.transform.position = new Vector3( piece.transform.position.x, ( piece.transform.position.y + 200 ), piece.transform.position.z );
 		// At speed 1000 the 200-unit drop takes about 0.2 s, then OnRemoveComplete clears the
 		// guard.
-		iTween.MoveTo( piece, iTween.Hash( "y", orgPos.y, "speed", 1000, "easetype", "easeInQuad", "oncomplete", "OnRemoveComplete", "oncompletetarget", this.gameObject) as Hashtable);
+		iTween.MoveTo( piece, iTween.Hash( "y", orgPos.y, "speed", 1000, "easetype", "easeInQuad", "oncomplete", "OnRemoveComplete", "oncompletetarget", this.gameObject));
 	}
 	
 	public virtual void OnRemoveComplete(  )

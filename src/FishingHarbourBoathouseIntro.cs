@@ -67,7 +67,7 @@ public class FishingHarbourBoathouseIntro : MonoBehaviour
 				var color = spriteList[ i ].GetComponent<Renderer>().material.color;
 				// Alpha is reset to 1 before fading to 0 so every sprite fades from fully visible.
 				spriteList[ i ].GetComponent<Renderer>().material.color = new Color( color.r, color.g, color.b, 1 );
-				iTween.ColorTo( spriteList[ i ], iTween.Hash( "a", 0, "easeType", "easeInQuad", "time", 1 ) as Hashtable);
+				iTween.ColorTo( spriteList[ i ], iTween.Hash( "a", 0, "easeType", "easeInQuad", "time", 1 ) );
 			}
 			yield return new WaitForSeconds( 1 );
 		}

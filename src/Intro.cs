@@ -47,9 +47,7 @@ public class Intro : MonoBehaviour {
 	}
 	
 	public virtual void Update() {
-		const bool True = true;
-		
-		if (introRunning == True) {
+		if (introRunning) {
 			var delta = Time.time - sceneStartTime;
 			// The switch starts fadeOutTime early so the fade-out ends as the scene's length runs
 			// out; e.g. length 20 and fadeOutTime 3 start it at 17 seconds.
@@ -88,15 +86,13 @@ public class Intro : MonoBehaviour {
 	/// Only one switch runs at a time; a call made during a switch is dropped, not queued.
 	/// </summary>
 	private IEnumerator SwitchScene(IntroScene scene) {
-		const bool True = true;
-		
-		if (switchingScene == True) yield break;
+		if (switchingScene) yield break;
 		
 		switchingScene = true;
 
 		// The first scene appears without a fade because there is no previous scene to fade from.
 		var switchFromOtherScene = currentScene != null;
-		if (switchFromOtherScene == True) {
+		if (switchFromOtherScene) {
 			GameManager.FadeOut(fadeOutTime);
 			yield return new WaitForSeconds(fadeOutTime);
 			// The coroutine can resume after the scene was left, so it stops before touching a
@@ -117,13 +113,13 @@ public class Intro : MonoBehaviour {
 		
 		StartCoroutine(PlayAmbient(scene));
 		
-		if (switchFromOtherScene == True) {
+		if (switchFromOtherScene) {
 			GameManager.FadeIn(fadeInTime);
 			yield return new WaitForSeconds(fadeInTime);
 			if (gameObject == null) yield break; // somewhere game was changed
 		}
 		
-		if (scene.showLogoAndSlogan == True) {
+		if (scene.showLogoAndSlogan) {
 			StartCoroutine(ShowLogoAndSlogan());
 		}
 
@@ -200,10 +196,8 @@ public class Intro : MonoBehaviour {
 	}
 	
 	public IEnumerator EndIntro(bool immediately) {
-		const bool True = true;
-		
 		// Guards against a second call, so the level is loaded only once.
-		if (endingIntro == True) yield break;
+		if (endingIntro) yield break;
 		
 		endingIntro = true;
 		print ("Ending intro.");

@@ -31,9 +31,7 @@ public class IntroTmp : MonoBehaviour {
 	}
 	
 	public virtual void Update () {
-		const bool True = true;
-		
-		if (fadeIn == True) {
+		if (fadeIn) {
 			// The fade starts at fadeAlphaDelta and falls linearly to 0 over fadeInTime seconds.
 			var alpha = fade.GetComponent<UnityEngine.GUITexture>().color.a - fadeAlphaDelta / fadeInTime * Time.deltaTime;
 			var color = fade.GetComponent<UnityEngine.GUITexture>().color;
@@ -41,29 +39,27 @@ public class IntroTmp : MonoBehaviour {
 			fade.GetComponent<UnityEngine.GUITexture>().color = color;
 			if (fade.GetComponent<UnityEngine.GUITexture>().color.a <= 0)  {
 				// Clamped so a large frame step cannot leave a negative alpha.
-				var minAlpha = 0;
 				var minColor = fade.GetComponent<UnityEngine.GUITexture>().color;
-				minColor.a = minAlpha;
+				minColor.a = 0;
 				fade.GetComponent<UnityEngine.GUITexture>().color = minColor;
 				fadeIn = false;
 			}
 		}
-		else if (fadeOut == True) {
+		else if (fadeOut) {
 			var alpha = fade.GetComponent<UnityEngine.GUITexture>().color.a + fadeAlphaDelta / fadeOutTime * Time.deltaTime;
 			var color = fade.GetComponent<UnityEngine.GUITexture>().color;
 			color.a = alpha;
 			fade.GetComponent<UnityEngine.GUITexture>().color = color;
 			// Fade-out rises from 0 and stops at fadeAlphaDelta, 0.5, not full opacity.
 			if (fade.GetComponent<UnityEngine.GUITexture>().color.a >= fadeAlphaDelta) {
-				var maxAlpha = fadeAlphaDelta;
 				var maxColor = fade.GetComponent<UnityEngine.GUITexture>().color;
-				maxColor.a = maxAlpha;
+				maxColor.a = fadeAlphaDelta;
 				fade.GetComponent<UnityEngine.GUITexture>().color = maxColor;
 				fadeOut = false;
 			}
 		}
 		
-		if (flashIn == True) {
+		if (flashIn) {
 			// The flash climbs to 0.1 alpha in flashOutTime seconds and then drops at 1 per
 			// flashInTime seconds, so the fall is shorter than the rise.
 			var alpha = flash.GetComponent<UnityEngine.GUITexture>().color.a + 0.1f / flashOutTime * Time.deltaTime;
@@ -71,23 +67,21 @@ public class IntroTmp : MonoBehaviour {
 			color.a = alpha;
 			flash.GetComponent<UnityEngine.GUITexture>().color = color;
 			if (flash.GetComponent<UnityEngine.GUITexture>().color.a >= 0.1f)  {
-				var maxAlpha = 0.1f;
 				var maxColor = flash.GetComponent<UnityEngine.GUITexture>().color;
-				maxColor.a = maxAlpha;
+				maxColor.a = 0.1f;
 				flash.GetComponent<UnityEngine.GUITexture>().color = maxColor;
 				flashIn = false;
 				flashOut = true;
 			}
 		}
-		else if (flashOut == True) {
+		else if (flashOut) {
 			var alpha = flash.GetComponent<UnityEngine.GUITexture>().color.a - 1 / flashInTime * Time.deltaTime;
 			var color = flash.GetComponent<UnityEngine.GUITexture>().color;
 			color.a = alpha;
 			flash.GetComponent<UnityEngine.GUITexture>().color = color;
 			if (flash.GetComponent<UnityEngine.GUITexture>().color.a <= 0) {
-				var minAlpha = 0;
 				var minColor = flash.GetComponent<UnityEngine.GUITexture>().color;
-				minColor.a = minAlpha;
+				minColor.a = 0;
 				flash.GetComponent<UnityEngine.GUITexture>().color = minColor;
 				flashOut = false;
 			}
@@ -105,41 +99,34 @@ public class IntroTmp : MonoBehaviour {
 	}
 	
 	public void SetFadeWhite() {
-		var red = 1;
 		var redColor = fade.GetComponent<UnityEngine.GUITexture>().color;
-		redColor.r = red;
+		redColor.r = 1;
 		fade.GetComponent<UnityEngine.GUITexture>().color = redColor;
-		var green = 1;
 		var greenColor = fade.GetComponent<UnityEngine.GUITexture>().color;
-		greenColor.g = green;
+		greenColor.g = 1;
 		fade.GetComponent<UnityEngine.GUITexture>().color = greenColor;
-		var blue = 1;
 		var blueColor = fade.GetComponent<UnityEngine.GUITexture>().color;
-		blueColor.b = blue;
+		blueColor.b = 1;
 		fade.GetComponent<UnityEngine.GUITexture>().color = blueColor;
 	}
 	
 	public void SetFadeBlack() {
-		var red = 0;
 		var redColor = fade.GetComponent<UnityEngine.GUITexture>().color;
-		redColor.r = red;
+		redColor.r = 0;
 		fade.GetComponent<UnityEngine.GUITexture>().color = redColor;
-		var green = 0;
 		var greenColor = fade.GetComponent<UnityEngine.GUITexture>().color;
-		greenColor.g = green;
+		greenColor.g = 0;
 		fade.GetComponent<UnityEngine.GUITexture>().color = greenColor;
-		var blue = 0;
 		var blueColor = fade.GetComponent<UnityEngine.GUITexture>().color;
-		blueColor.b = blue;
+		blueColor.b = 0;
 		fade.GetComponent<UnityEngine.GUITexture>().color = blueColor;
 	}
 	
 	public void FadeIn(float fadeInTime) {
 	    // Fade-in always jumps to 0.5 first, whatever alpha it had.
 	    fadeAlphaDelta = 0.5f;
-	    var alpha = fadeAlphaDelta;
 	    var color = fade.GetComponent<UnityEngine.GUITexture>().color;
-	    color.a = alpha;
+	    color.a = fadeAlphaDelta;
 		fade.GetComponent<UnityEngine.GUITexture>().color = color;
 		this.fadeInTime = fadeInTime;
 		fadeIn = true;
@@ -148,9 +135,8 @@ public class IntroTmp : MonoBehaviour {
 	
 	public void FadeOut(float fadeOutTime) {
 	    fadeAlphaDelta = 0.5f;
-		var alpha = 0;
 		var color = fade.GetComponent<UnityEngine.GUITexture>().color;
-		color.a = alpha;
+		color.a = 0;
 		fade.GetComponent<UnityEngine.GUITexture>().color = color;
 		this.fadeOutTime = fadeOutTime;
 		fadeIn = false;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class Memory : MonoBehaviour
@@ -57,11 +56,11 @@ public class Memory : MonoBehaviour
 		if( revealSound != null )
 			AudioManager.Play( revealSound );
 		this.GetComponent<Renderer>().enabled = true;
-		iTween.ColorTo( this.gameObject, iTween.Hash( "a", fadeTo, "easeType", "easeInQuad", "time", 1.2f ) as Hashtable);
+		iTween.ColorTo( this.gameObject, iTween.Hash( "a", fadeTo, "easeType", "easeInQuad", "time", 1.2f ));
 		yield return new WaitForSeconds( 2f );
-		iTween.ColorTo( this.gameObject, iTween.Hash( "a", fadeFrom, "easeType", "easeOutQuad", "time", 1.2f ) as Hashtable);
+		iTween.ColorTo( this.gameObject, iTween.Hash( "a", fadeFrom, "easeType", "easeOutQuad", "time", 1.2f ));
 		yield return new WaitForSeconds( 1.2f );
-		if( !RuntimeServices.EqualityOperator( showMessage, null ) )
+		if( showMessage != null )
 			MessageManager.Show( showMessage );
 		if( revealSound != null )
 			AudioManager.Stop( revealSound, 4 );

@@ -42,24 +42,23 @@ public class Tween : MonoBehaviour
 
 	public virtual void Start()
 	{
-		var on = true;
 		// Prepares iTween on this object before any tween is added.
 		iTween.Init(gameObject);
 
-		if (swing == on)
+		if (swing)
 			StartCoroutine(Swing());
 
-		if (fade == on)
+		if (fade)
 			StartCoroutine(Fade());
 
-		if (scale == on)
+		if (scale)
 			Scale();
 
-		if (move == on)
+		if (move)
 			Move();
 
 		// Needs a Renderer on the object. Fade needs one too.
-		if (enableRendererOnStart == on)
+		if (enableRendererOnStart)
 			gameObject.GetComponent<Renderer>().enabled = true;
 	}
 

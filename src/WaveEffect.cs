@@ -18,14 +18,13 @@ public class WaveEffect : MonoBehaviour
 
 	public virtual IEnumerator doWaves()
 	{
-		int i;
-		for (i = 0; i < waveList.Length; i++)
+		for (int i = 0; i < waveList.Length; i++)
 		{
 			iTween.Init(waveList[i]);
 			// Time 0 hides all waves before any loop starts.
 			iTween.ColorTo(waveList[i], iTween.Hash("a", 0, "time", 0));
 		}
-		for (i = 0; i < waveList.Length; i++)
+		for (int i = 0; i < waveList.Length; i++)
 		{
 			StartCoroutine(doWave(waveList[i], i));
 			// Start offsets of 0.5 s persist, since every loop lasts 4.5 s.
@@ -39,7 +38,7 @@ public class WaveEffect : MonoBehaviour
 			yield break;
 		while (true)
 		{
-			float alpha = default(float);
+			float alpha;
 			if (differentAlpha == true && waveList.Length > 1)
 			{
 				// With three waves the alphas are 1, 0.7 and 0.4; the last wave always gets 0.4.
@@ -60,8 +59,7 @@ public class WaveEffect : MonoBehaviour
 	{
 		if (glitterList.Length == 0)
 			yield break;
-		int i;
-		for (i = 0; i < glitterList.Length; i++)
+		for (int i = 0; i < glitterList.Length; i++)
 		{
 			iTween.Init(glitterList[i]);
 			Color color = glitterList[i].GetComponent<Renderer>().material.color;
@@ -70,10 +68,9 @@ public class WaveEffect : MonoBehaviour
 		}
 		while (true)
 		{
-			float alpha = 1.0f;
 			int index = UnityEngine.Random.Range(0, glitterList.Length);
 			var glitter = glitterList[index];
-			iTween.ColorTo(glitter, iTween.Hash("a", alpha, "easeType", "linear", "time", 1, "loopType", "pingPong"));
+			iTween.ColorTo(glitter, iTween.Hash("a", 1.0f, "easeType", "linear", "time", 1, "loopType", "pingPong"));
 			yield return new WaitForSeconds(UnityEngine.Random.Range(1f, 2f));
 		}
 	}
