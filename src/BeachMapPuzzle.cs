@@ -48,8 +48,8 @@ public class BeachMapPuzzle : MonoBehaviour
 			AudioManager.Play(upSound);
 		
 		// Assumes a matching press was recorded; a release without one would read a missing entry.
-		float st = (float) downHistory[downHistory.length - 1];
-		downHistory[downHistory.length - 1] = Time.time - st;
+		float startTime = (float) downHistory[downHistory.length - 1];
+		downHistory[downHistory.length - 1] = Time.time - startTime;
 
 		// Unlocks on the fourth release. Removing the oldest entry keeps four entries, so every
 		// later release tries again; the unlocking flag stops overlapping runs.

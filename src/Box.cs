@@ -10,10 +10,9 @@ public class Box : MonoBehaviour
 	
 	public virtual void Start(  )
 	{
-		Box self = this;
 		doorScript = ( ( Door )( this.GetComponent( typeof( Door ) ) ) );
 		if( !doorScript.IsLocked() )
-			StartCoroutine( self.OpenDoor() );
+			StartCoroutine( OpenDoor() );
 	}
 	
 	

@@ -26,14 +26,14 @@ public class BoxSlot : MonoBehaviour
 	
 	public virtual void  Start ()
 	{
-		gameManagerScript = (GameManager) (UnityEngine.GameObject.Find("GameManager") as GameObject).GetComponent(typeof(GameManager));
+		gameManagerScript = (GameManager) UnityEngine.GameObject.Find("GameManager").GetComponent(typeof(GameManager));
 		
 		int numPieces = State.fishingHarbourBoxSlotPieceList[index];
 		for (int i = 0; i < numPieces; i++) {
 			StartCoroutine(AddPiece(false));
 		}
 		
-		doorScript = (Door) (UnityEngine.GameObject.Find("Box") as GameObject).GetComponent(typeof(Door));
+		doorScript = (Door) UnityEngine.GameObject.Find("Box").GetComponent(typeof(Door));
 	}
 	
 	public virtual void Update()

@@ -58,7 +58,6 @@ public class CanvasCredits : MonoBehaviour {
 	}
 
 	private IEnumerator SubscribeToNewsletter() {
-		const bool True = true;
         if (buttonSound.audioClip != null) AudioManager.Play(buttonSound);
 		var email = emailInputFiled.text;
 		email = email.Trim();
@@ -77,7 +76,7 @@ public class CanvasCredits : MonoBehaviour {
 		var www = new WWW(url);
 		var t = 0.0f;
 		while (true) {
-		    if (www.isDone == True) {
+		    if (www.isDone) {
 		        if (www.error == null) {
 		        	MessageManager.ShowBox("Thank you for subscribing to our newsletter!");
 					emailInputFiled.text = string.Empty;

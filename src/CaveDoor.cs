@@ -17,11 +17,10 @@ public class CaveDoor : MonoBehaviour {
     public GameObject fireSmoke;
 
     public void Start() {
-		bool da = true;
         // Only one model shows at a time: the plain door before gas, the soaked door after, and
         // neither once destroyed.
         GetComponent<Renderer>().enabled = !IsDestroyed() && !HasGas();
-        doorWithGas.GetComponent<Renderer>().enabled = !IsDestroyed() && HasGas()==da;
+        doorWithGas.GetComponent<Renderer>().enabled = !IsDestroyed() && HasGas();
         fire.SetActive(false);
     }
 

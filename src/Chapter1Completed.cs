@@ -86,28 +86,22 @@ public class Chapter1Completed : MonoBehaviour {
 	}
 
 	public virtual void ContinueToGame(){
-		Chapter1Completed self = this;
-		StartCoroutine(self._ContinueToGame());
+		StartCoroutine(_ContinueToGame());
 	}
 
 	private IEnumerator _ContinueToGame(){
-		bool ok  = true;
-
 		// Guards against repeated clicks while a fade or transition is running.
-		if (disableUI == ok)
+		if (disableUI)
 			yield break;
 
 		disableUI = true;
 
-		Text[] uiTextList = null;
-		Image[] uiImageList = null;
-		
-		uiTextList = alreadyPurchasedCanvas.GetComponentsInChildren<Text>();
+		Text[] uiTextList = alreadyPurchasedCanvas.GetComponentsInChildren<Text>();
 
 		for (uint i = 0; i < uiTextList.Length; i++)
 			uiTextList[i].CrossFadeAlpha(0, 2, false);
 
-		uiImageList = alreadyPurchasedCanvas.GetComponentsInChildren<Image>();
+		Image[] uiImageList = alreadyPurchasedCanvas.GetComponentsInChildren<Image>();
 
 		for (uint i = 0; i < uiImageList.Length; i++)
 			uiImageList[i].CrossFadeAlpha(0, 2, false);
@@ -120,8 +114,7 @@ public class Chapter1Completed : MonoBehaviour {
 	}
 
 	public virtual void ExitUtopia(){
-		Chapter1Completed self = this;
-		StartCoroutine(self._ExitUtopia());
+		StartCoroutine(_ExitUtopia());
 	}
 
 	private IEnumerator _ExitUtopia(){

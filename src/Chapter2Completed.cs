@@ -9,11 +9,9 @@ public class Chapter2Completed : MonoBehaviour {
 	private bool   disableUI;
 	
 	public virtual void Start (){
-		Chapter2Completed self = this;
-		
 		State.chapter2Completed = true;
 
-		StartCoroutine(self.ShowCanvas());
+		StartCoroutine(ShowCanvas());
 	}
 
 	private IEnumerator ShowCanvas (){
@@ -37,28 +35,22 @@ public class Chapter2Completed : MonoBehaviour {
 	}
 
 	public virtual void Continue(){
-		Chapter2Completed self = this;
-		StartCoroutine(self._Continue());
+		StartCoroutine(_Continue());
 	}
 
 	private IEnumerator _Continue(){
-		bool ok  = true;
-		
 		// Ignores further Continue clicks while the 2 s fade-out runs.
-		if (disableUI == ok)
+		if (disableUI)
 			yield break;
 		
 		disableUI = true;
 
-		Text[] uiTextList = null;
-		Image[] uiImageList = null;
-		
-		uiTextList = canvas.GetComponentsInChildren<Text>();
+		Text[] uiTextList = canvas.GetComponentsInChildren<Text>();
 		
 		for (uint i = 0; i < uiTextList.Length; i++)
 			uiTextList[i].CrossFadeAlpha(0, 2, false);
 		
-		uiImageList = canvas.GetComponentsInChildren<Image>();
+		Image[] uiImageList = canvas.GetComponentsInChildren<Image>();
 		
 		for (uint i = 0; i < uiImageList.Length; i++)
 			uiImageList[i].CrossFadeAlpha(0, 2, false);

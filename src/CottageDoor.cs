@@ -18,10 +18,9 @@ public class CottageDoor : MonoBehaviour
 	public virtual void  OnGoBack()
 	{
 		// Only children named exactly "Door" that are currently open are closed when leaving.
-		bool isOpen = true;
 		Door[] doorList = GetComponentsInChildren<Door>();
 		for(int i=0; i< doorList.Length; i++)
-			if(doorList[i].name == "Door" && doorList[i].IsOpened() == isOpen)
+			if(doorList[i].name == "Door" && doorList[i].IsOpened())
 				doorList[i].Close();
 	}
 }

@@ -16,12 +16,9 @@ public class CottageFireplace : MonoBehaviour {
 	}
 
 	public virtual void Update (){
-		bool ok  = true;
-		bool bad = false;
-		
 		// Without the belt the door cannot stay open: every frame it is opened, a close is
 		// scheduled.
-		if (State.beltUsed == bad && doorScript.IsOpened() == ok)
+		if (!State.beltUsed && doorScript.IsOpened())
 			StartCoroutine(Close());
 		
 		belt.GetComponent<Renderer>().enabled = State.beltUsed;
@@ -29,15 +26,12 @@ public class CottageFireplace : MonoBehaviour {
 	}
 
 	public virtual IEnumerator Close (){
-		bool ok  = true;
-		bool bad = false;
-		
 		// Update calls Close every frame while the door is open; this flag makes only the first
 		// call act.
-		if (closing == ok)
+		if (closing)
 			yield break;
 		
-		closing = ok;
+		closing = true;
 		
 		yield return new WaitForSeconds(1);
 
@@ -48,9 +42,9 @@ public class CottageFireplace : MonoBehaviour {
 		
 		// The flag stays set until the door actually reports closed, so no second close or sound
 		// starts.
-		while (doorScript.IsOpened() == ok)
+		while (doorScript.IsOpened())
 			yield return new WaitForSeconds(0.1f);
 		
-		closing = bad;
+		closing = false;
 	}
 }

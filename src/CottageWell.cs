@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class CottageWell : MonoBehaviour
@@ -15,7 +14,7 @@ public class CottageWell : MonoBehaviour
 		{
 			State.video2Shown = true;
 			State.video2Unlocked = true;
-			if( !RuntimeServices.EqualityOperator( video2Message, null ) )
+			if( video2Message != null )
 				MessageManager.Show( video2Message );
 		}
 	}

@@ -12,7 +12,7 @@ public class FPS : MonoBehaviour {
 
     public virtual void Start() {
         // Without a GUIText there is nowhere to draw, so the script disables itself.
-        if (! ((bool)GetComponent<GUIText>())) {
+        if (!GetComponent<GUIText>()) {
             print("FramesPerSecond needs a GUIText component!");
             enabled = false;
             return;

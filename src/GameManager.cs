@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using Boo.Lang;
 
 /// <summary>
 /// Game manager class.

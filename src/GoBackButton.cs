@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang;
 
 /// <summary>
 /// Go back button class.

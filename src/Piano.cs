@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class Piano : MonoBehaviour
@@ -17,7 +16,7 @@ public class Piano : MonoBehaviour
 	
 	public virtual void Update(  )
 	{
-		if( !inTuneMessageShown && !RuntimeServices.EqualityOperator( inTuneMessage, null ) )
+		if( !inTuneMessageShown && inTuneMessage != null )
 		{
 			bool allPressed = true;
 			for( int i = 0; ( i < pianoButtonList.Length ); i++ )

@@ -12,8 +12,7 @@ public class Television : MonoBehaviour {
 	private static bool videoMessageShown;
 	
 	public void Start () {
-		bool da = true;
-		if (showVideoMessage == da && !videoMessageShown) {
+		if (showVideoMessage && !videoMessageShown) {
 			if (videoMessage != null) MessageManager.Show(videoMessage);
 			videoMessageShown = true;
 		}
