@@ -1,6 +1,5 @@
-// Replacement for the runtime library of the engine's older script language (UnityScript.Lang and
-// Boo.Lang.Runtime), with the members that the scripts converted from it still call.
-using System;
+// Replacement for the runtime library of the engine's older script language (UnityScript.Lang),
+// with the members that the scripts converted from it still call.
 using System.Collections;
 
 namespace UnityScript.Lang
@@ -39,32 +38,9 @@ namespace UnityScript.Lang
         public void Reverse() { items.Reverse(); }
     }
 
-    public static class UnityBuiltins
-    {
-        public static float parseFloat(int value) { return value; }
-    }
-
     public static class UnityRuntimeServices
     {
         /// <summary>An enumerator with nothing in it.</summary>
         public static IEnumerator EmptyEnumerator { get { return new object[0].GetEnumerator(); } }
-    }
-}
-
-namespace Boo.Lang.Runtime
-{
-    public static class RuntimeServices
-    {
-        public static bool EqualityOperator(object lhs, object rhs)
-        {
-            if (lhs is UnityEngine.Object || rhs is UnityEngine.Object) return (lhs as UnityEngine.Object) == (rhs as UnityEngine.Object);
-            return Equals(lhs, rhs);
-        }
-
-        public static object Coerce(object value, Type toType)
-        {
-            if (value == null || toType.IsInstanceOfType(value)) return value;
-            return Convert.ChangeType(value, toType);
-        }
     }
 }
