@@ -93,14 +93,7 @@ public class InventoryWindow : MonoBehaviour
         var position = gameObject.transform.position;
         position.y = pos;
         gameObject.transform.position = position;
-        iTween.MoveTo(gameObject, iTween.Hash(new object[]{
-            "y",
-            50,
-            "easeType",
-            "easeInQuad",
-            "time",
-            0.3f
-        }));
+        iTween.MoveTo(gameObject, iTween.Hash("y", 50, "easeType", "easeInQuad", "time", 0.3f));
         // The wait matches the tween's 0.3 s, so the flags change when the slide ends. Change both
         // together.
         yield return new WaitForSeconds(0.3f);
@@ -150,14 +143,7 @@ public class InventoryWindow : MonoBehaviour
         float pos = -dimensions.y/2 - GetHeight()/2 - 300;
         if (effects == true)
         {
-            iTween.MoveTo(gameObject, iTween.Hash(new object[]{
-                "y",
-                pos,
-                "easeType",
-                "easeOutQuad",
-                "time",
-                0.3f
-            }));
+            iTween.MoveTo(gameObject, iTween.Hash("y", pos, "easeType", "easeOutQuad", "time", 0.3f));
             yield return new WaitForSeconds(0.3f);
         }
         else

@@ -200,14 +200,7 @@ public class Map : MonoBehaviour
         var mapPosition = gameObject.transform.position;
         mapPosition.y = pos;
         gameObject.transform.position = mapPosition;
-        iTween.MoveTo(gameObject, iTween.Hash(new object[]{
-            "y",
-            50,
-            "easeType",
-            "easeInQuad",
-            "time",
-            0.3f
-        }));
+        iTween.MoveTo(gameObject, iTween.Hash("y", 50, "easeType", "easeInQuad", "time", 0.3f));
         yield return new WaitForSeconds(0.3f);
         if (opening == true)
         {
@@ -263,14 +256,7 @@ public class Map : MonoBehaviour
         float pos = -dimensions.y/2 - GetHeight()/2 - 300;
         if (effects == true)
         {
-            iTween.MoveTo(gameObject, iTween.Hash(new object[]{
-                "y",
-                pos,
-                "easeType",
-                "easeOutQuad",
-                "time",
-                0.3f
-            }));
+            iTween.MoveTo(gameObject, iTween.Hash("y", pos, "easeType", "easeOutQuad", "time", 0.3f));
             yield return new WaitForSeconds(0.3f);
         }
         else

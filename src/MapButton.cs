@@ -55,28 +55,8 @@ public class MapButton : MonoBehaviour
     /// </summary>
     public virtual void Grow()
     {
-        iTween.ScaleTo(gameObject, iTween.Hash(new object[]{
-            "x",
-            1.4f,
-            "y",
-            1.4f,
-            "easeType",
-            "easeOutQuad",
-            "time",
-            0.1f
-        }));
-        iTween.ScaleTo(gameObject, iTween.Hash(new object[]{
-            "x",
-            1,
-            "y",
-            1,
-            "easeType",
-            "easeOutQuad",
-            "time",
-            0.1f,
-            "delay",
-            0.1f
-        }));
+        iTween.ScaleTo(gameObject, iTween.Hash("x", 1.4f, "y", 1.4f, "easeType", "easeOutQuad", "time", 0.1f));
+        iTween.ScaleTo(gameObject, iTween.Hash("x", 1, "y", 1, "easeType", "easeOutQuad", "time", 0.1f, "delay", 0.1f));
     }
 
     public void Main()
