@@ -8,9 +8,6 @@ using UnityEngine;
 public class CanvasHints : MonoBehaviour
 {
 	public AudioClipEx buttonSound;
-	public CanvasHints()
-	{
-	}
 	
 	public virtual void Start()
 	{

@@ -24,14 +24,9 @@ public class GameMenu : MonoBehaviour
 	
 	public GameObject[] gameMenuScreenList;
 	
-	private string currentScreenName;
+	private string currentScreenName = string.Empty;
 	
 	private bool changingScreen;
-	
-	public GameMenu()
-	{
-		currentScreenName = string.Empty;
-	}
 	
 	public virtual void Start()
 	{

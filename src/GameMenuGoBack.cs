@@ -12,10 +12,6 @@ public class GameMenuGoBack : MonoBehaviour
 	
 	public AudioClip pressSound;
 	
-	public GameMenuGoBack()
-	{
-	}
-	
 	public virtual void Awake()
 	{
 	}

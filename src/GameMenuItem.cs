@@ -18,7 +18,8 @@ public class GameMenuItem : MonoBehaviour
 	
 	public AudioClip pressSound;
 	
-	public string revealDirection;
+	// Any value other than "right" makes the item slide from the left side.
+	public string revealDirection = "left";
 	
 	private GameObject gameMenu;
 	
@@ -27,12 +28,6 @@ public class GameMenuItem : MonoBehaviour
 	private Vector3 orgPos;
 	
 	private bool hidden;
-	
-	public GameMenuItem()
-	{
-		// Any value other than "right" makes the item slide from the left side.
-		revealDirection = "left";
-	}
 	
 	public virtual void Awake()
 	{

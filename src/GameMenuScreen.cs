@@ -27,10 +27,6 @@ public class GameMenuScreen : MonoBehaviour
 	
 	private bool hidden;
 	
-	public GameMenuScreen()
-	{
-	}
-	
 	public virtual void Awake()
 	{
 		// Renderers and colliders are cached at Awake, so children added later are not affected.

@@ -29,10 +29,6 @@ public class GameMenuScreenHome : MonoBehaviour
 	
 	private bool hidden;
 	
-	public GameMenuScreenHome()
-	{
-	}
-	
 	public virtual void Awake()
 	{
 		orgPos = transform.position;

@@ -11,10 +11,6 @@ public class Hint : MonoBehaviour
 	
 	private bool answerVisible;
 	
-	public Hint()
-	{
-	}
-	
 	/// <summary>
 	/// The answer always starts hidden, whatever its active state is in the scene.
 	/// </summary>
